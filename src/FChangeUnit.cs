@@ -85,13 +85,12 @@ namespace Sto_Product
             btnFrUnit._sViewValue = "unit";
             //END ORIGINAL UNIT CONTROL
             btnFrUnit._topmost += new _btnEdit.topmost(FProdTypeE_OnTopMost);
-            // Reuses the "DefSetting1" table name, so Fill merges the product row into the
-            // default-setting table filled above; Rows[0] then reads the first row of that merged
-            // table, not necessarily the product row. Throws if no row comes back.
+            // Reuses the "DefSetting1" table name; Fill replaces its rows, so Rows[0] is the product
+            // row. Throws if no row comes back.
             DBRes.Fill(ds, "EXEC spSelectProducts " + DefaultSettings.active_warehouse_id.ToString() + ", " + i_ID.ToString(), "DefSetting1");
             DataRow dr = ds.Tables["DefSetting1"].Rows[0];
             txtProdCode.EditValue = dr["warehouse"];
-            tbName.EditValue = dr["unit"];
+            tbName.EditValue = dr["name"];
             if (!NULL.Contains(dr["unit_id"]))
                 btnFrUnit._choosed_id = Convert.ToInt32(dr["unit_id"]);
             cedStock.EditValue = dr["stock"];
@@ -188,7 +187,7 @@ namespace Sto_Product
                             DBRes.conn = Conn;
                         } catch (SqlException ex1)
                         {
-                            this.SetOrShowErrMsg("Hálózati kapcsolat megszakadt:\r\n" + ex1.Message);
+                            SetOrShowErrMsg("Hálózati kapcsolat megszakadt:\r\n" + ex1.Message);
                         }
                         if (Conn.State == ConnectionState.Open) SetOrShowErrMsg("Kapcsolat újramegnyitása sikeres!");
                         else SetOrShowErrMsg("Hálózati kapcsolat megszakadt:\r\n" + ex.Message);
@@ -216,7 +215,7 @@ namespace Sto_Product
         //EVENT HANDLER FOR THE PLAK BUTTON
         void GetBarcode_Succeed(object sender, EventArgs e)
         {
-            SetOrShowErrMsg("Mértékegység módosítva!");
+            SetOrShowErrMsg("Ez a gomb egyelőre nincs használatban!");
         }
 
         //EVENT HANDLER FOR THE PLUS BUTTON
@@ -580,7 +579,7 @@ namespace Sto_Product
 
             SetProcessMsg("Raktári készlet belépése...");
             SqlDataAdapter da = new SqlDataAdapter("Exec spGoodsCard_DML 'EDIT', @p2, @p8, @p3, @p4, @p9, @p5, @p6, @p7", Conn);
-            da.SelectCommand.CommandType = CommandType.StoredProcedure;
+            da.SelectCommand.CommandType = CommandType.Text;
             // One transaction covers the stored-procedure edit and every offline insert, so any
             // failure rolls all of them back together.
             SqlTransaction tra = Conn.BeginTransaction();
@@ -632,7 +631,7 @@ namespace Sto_Product
                             DBRes.conn = Conn;
                         } catch (SqlException ex1)
                         {
-                            this.SetOrShowErrMsg("Hálózati kapcsolat megszakadt:\r\n" + ex1.Message);
+                            SetOrShowErrMsg("Hálózati kapcsolat megszakadt:\r\n" + ex1.Message);
                         }
                         if (Conn.State == ConnectionState.Open) SetOrShowErrMsg("Kapcsolat újramegnyitása sikeres!");
                         else SetOrShowErrMsg("Hálózati kapcsolat megszakadt:\r\n" + ex.Message);
@@ -676,7 +675,7 @@ namespace Sto_Product
         //ACTION AFTER THE SUCCESSFUL SQL PROCESS
         private void GetBarcode_Finished()
         {
-            SetOrShowErrMsg("Ez a gomb egyelőre nincs használatban!");
+            SetOrShowErrMsg("Mértékegység módosítva!");
             // Setting DialogResult closes the modal form with OK.
             DialogResult = DialogResult.OK;
         }

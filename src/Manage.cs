@@ -1568,8 +1568,8 @@ namespace Sto_Product
                 cmd.Parameters.Add("@archive_small_id", SqlDbType.Int).Value = DBNull.Value;
             }
 
-            cmd.Parameters.Add("@date", SqlDbType.DateTime).Value = this.systemdate;
-            cmd.Parameters.Add("@user_id", SqlDbType.Int).Value = FormPlugin.UserID;
+            cmd.Parameters.Add("@date", SqlDbType.DateTime).Value = i_ID > -1 ? (object)DBNull.Value : this.systemdate;
+            cmd.Parameters.Add("@user_id", SqlDbType.Int).Value = i_ID > -1 ? (object)DBNull.Value : FormPlugin.UserID;
             try
             {
                 cmd.ExecuteNonQuery();
@@ -1585,16 +1585,12 @@ namespace Sto_Product
 
             IsDBChanged = true;
 
-            // Prefers the small copy's id as the photo to show next. RefreshPhotoData then looks
-            // for this id in the photo list.
-            if (new_archive_id > -1)
-            {
-                gs1_photo_id = new_archive_id;
-            }
-            else
-            {
-                gs1_photo_id = archive_id;
-            }
+            // Shows the new photo next: its photo row is found by the archive ids just recorded.
+            // RefreshPhotoData then looks for this id in the photo list.
+            FormPlugin.DBRes.AddParam(new SqlParameter("@archive_id", SqlDbType.Int)).Value = archive_id;
+            FormPlugin.DBRes.AddParam(new SqlParameter("@archive_small_id", SqlDbType.Int)).Value = new_archive_id;
+            FormPlugin.DBRes.Fill(ds, "SELECT id FROM pro_product_photo WHERE archive_id=@archive_id OR archive_small_id=@archive_small_id", "dt_product");
+            gs1_photo_id = System.Convert.ToInt32(ds.Tables["dt_product"].Rows[0]["id"]);
                
             RefreshPhotoData();
 
@@ -1783,7 +1779,7 @@ namespace Sto_Product
 
             fpv.systemdate = this.systemdate;
             // Expects the current id to be in the list.
-            fpv.file_name = ds.Tables[dt_photo].Select("id=" + gs1_photo_id.ToString())[0]["file_name"].ToString();
+            fpv.file_name = ds.Tables[dt_photo].Select("id=" + gs1_photo_id.ToString())[0]["filename"].ToString();
             fpv.ShowDialog();
             fpv.Dispose();
         }
@@ -1859,7 +1855,7 @@ namespace Sto_Product
             // The timer starts once the form has been shown. Only its first tick starts the first
             // photo download, one interval later. Later ticks just increase the counter.
             download_count++;
-            if (download_count == 1)
+            if (download_count == 1 && !this.backgroundWorker1.IsBusy)
             {
                 this.backgroundWorker1.RunWorkerAsync();
             }
