@@ -89,8 +89,8 @@ namespace DevExpress.XtraBars
             base.Update(t);
             t.Text = Caption;
             t.Image = Glyph;
-            t.DisplayStyle = Glyph == null || PaintStyle == BarItemPaintStyle.Caption ? ToolStripItemDisplayStyle.Text
-                : PaintStyle == BarItemPaintStyle.CaptionGlyph ? ToolStripItemDisplayStyle.ImageAndText : ToolStripItemDisplayStyle.Image;
+            // The glyphs are blank placeholders (no art ships), so the caption always shows.
+            t.DisplayStyle = Glyph == null || PaintStyle == BarItemPaintStyle.Caption ? ToolStripItemDisplayStyle.Text : ToolStripItemDisplayStyle.ImageAndText;
         }
     }
 
