@@ -501,13 +501,8 @@ namespace Sto_Product.Tests
 
         // ------------------------------------------------------------------ helpers
 
-        static long last;
-        static string Key()   // digits, unique within and across runs
-        {
-            long k = DateTime.UtcNow.Ticks / 10000 % 10000000000L;
-            lock (typeof(ManageTests)) { if (k <= last) k = last + 1; last = k; }
-            return k.ToString();
-        }
+        static long seq = DateTime.UtcNow.Ticks / 10000 % 10000000000L;
+        static string Key() => Interlocked.Increment(ref seq).ToString();   // digits, unique within and across runs
 
         static int I(object o) => Convert.ToInt32(o);
         static decimal D(object o) => Convert.ToDecimal(o);
