@@ -56,7 +56,7 @@ namespace Sto_Product
             {
                 // Reads the first column of the first returned row, so a parent id with no
                 // matching row throws here.
-                PluginInterface.FormPlugin.DBRes.Fill(this.dataSet, q.bw(-1959585860) + id.ToString(), q.bw(-1959585807));
+                if (!PluginInterface.FormPlugin.DBRes.Fill(this.dataSet, q.bw(-1959585860) + id.ToString(), q.bw(-1959585807))) return;
                 btnParent.Text = this.dataSet.Tables[q.bw(-1959585807)].Rows[0][0].ToString();
             }
         }
@@ -75,7 +75,7 @@ namespace Sto_Product
 			else
 			{
 				Text = q.bw(-1959586803);
-                PluginInterface.FormPlugin.DBRes.Fill(this.dataSet, q.bw(-1959586708) + this.iTaviur_ID.ToString(), q.bw(-1959586723));
+                if (!PluginInterface.FormPlugin.DBRes.Fill(this.dataSet, q.bw(-1959586708) + this.iTaviur_ID.ToString(), q.bw(-1959586723))) return;
                 this.txtName.Text = this.dataSet.Tables[q.bw(-1959586723)].Rows[0][q.bw(-1959564084)].ToString();
                 this.txtCode.Text = this.dataSet.Tables[q.bw(-1959586723)].Rows[0][q.bw(-1959581057)].ToString();
                 this.memoNote.Text = this.dataSet.Tables[q.bw(-1959586723)].Rows[0][q.bw(-1959564790)].ToString();
