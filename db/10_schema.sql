@@ -172,8 +172,8 @@ CREATE VIEW sto_products AS
          category_detail AS spec, notes AS note, origin, model, color, size, date AS create_date, user_id, is_mark,
          only_note1, only_note2, only_note3, only_note4, only_note5, only_note6, only_note7, only_note8, only_note9, only_note10
   FROM pro_product;
-CREATE VIEW vUserAuthentProduct AS        -- every user may use every live product
-  SELECT p.code AS product_id, p.name AS product_name, u.id AS user_id FROM pro_product p CROSS JOIN app_user u WHERE p.is_mark = 0;
+CREATE VIEW vUserAuthentProduct AS        -- every user may use every live product; FReplaceProduct's operator picker holds product_id as an int
+  SELECT p.id AS product_id, p.name AS product_name, u.id AS user_id FROM pro_product p CROSS JOIN app_user u WHERE p.is_mark = 0;
 CREATE VIEW pro_manufactor AS SELECT ID AS id, ManuName AS name, ManuIdentifier AS notes FROM Manu;
 CREATE VIEW vi_com_supplier AS SELECT iTaviur AS id, cName AS supplier_name, cNote AS notes, iWarehouse_ID AS warehouse_id FROM Taviur;
 CREATE VIEW vi_pro_unit AS SELECT id, name FROM pro_unit;

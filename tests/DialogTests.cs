@@ -124,8 +124,9 @@ namespace Sto_Product.Tests
         static int PickOperator(FReplaceProduct d, string code)
         {
             var op = Ui.Get<_btnEdit>(d, "_btnEdit1");
-            op.EditValue = op.ds.Tables["list"].Rows.Cast<DataRow>().First(r => r[0].ToString() == code)[0];
-            Assert.Equal(int.Parse(code), op._choosed_id);
+            int id = Convert.ToInt32(App.Scalar("SELECT id FROM pro_product WHERE code = @p0", code));
+            op.EditValue = op.ds.Tables["list"].Rows.Cast<DataRow>().First(r => Convert.ToInt32(r[0]) == id)[0];
+            Assert.Equal(id, op._choosed_id);
             return op._choosed_id;
         }
 
