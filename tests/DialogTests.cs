@@ -33,31 +33,12 @@ namespace Sto_Product.Tests
 
         static decimal Stock(string code) => Convert.ToDecimal(App.Scalar("SELECT IFNULL(SUM(in_qty - out_qty), 0) FROM sto_moves WHERE group_num = @p0 AND warehouse_id = 1", code));
 
-        static Exception handlerError;
-        /// <summary>The next T that opens is driven by act; a failure in act is reported by Show; a dialog act leaves open is closed.</summary>
-        static void On<T>(Action<T> act) where T : Form => Ui.Expect<T>(f => Drive(f, act));
-
-        static void Drive<T>(T f, Action<T> act) where T : Form
-        {
-            if (!f.Enabled)
-            {   // a message box shown by its Load is still up: drive it once that is answered
-                var t = new Timer { Interval = 100 };
-                t.Tick += (s, e) => { t.Dispose(); Drive(f, act); };
-                t.Start();
-                return;
-            }
-            try { act(f); }
-            catch (Exception e) { handlerError = handlerError ?? e; }
-            finally { if (!f.IsDisposed && f.Visible && f.DialogResult == DialogResult.None) f.Close(); }
-        }
-
+        /// <summary>Opens the form that make builds as a modal dialog, driven by act (see Ui.Expect); returns it once it has closed.</summary>
         static T Show<T>(Func<T> make, Action<T> act) where T : Form
         {
-            handlerError = null;
             var form = Ui.Run(make);
-            On(act);
+            Ui.Expect(act);
             Ui.Run(() => form.ShowDialog());
-            if (handlerError != null) throw new Exception("in the dialog: " + handlerError, handlerError);
             return form;
         }
 
@@ -259,7 +240,7 @@ namespace Sto_Product.Tests
             bool chooserShown = false, newShown = false, editShown = false;
             f = Show(() => make(kid), d =>
             {
-                On<FTaviur_Manage>(m =>
+                Ui.Expect<FTaviur_Manage>(m =>
                 {
                     newShown = true;
                     Ui.Get<TextEdit>(m, "txtName").Text = "T1新" + u;
@@ -268,7 +249,7 @@ namespace Sto_Product.Tests
                     Ui.Get<SimpleButton>(m, "btnSave").PerformClick();
                     Assert.True(Ui.Messages.Count > n);
                     Assert.Equal(DialogResult.None, m.DialogResult);
-                    On<FTaviur_ChooseParent>(c =>
+                    Ui.Expect<FTaviur_ChooseParent>(c =>
                     {
                         chooserShown = true;
                         Assert.NotNull(Node(c, kid));
@@ -282,7 +263,7 @@ namespace Sto_Product.Tests
                     Assert.True(Ui.Messages.Count > n);
                 });
                 Ui.Get<SimpleButton>(d, "simpNew").PerformClick();
-                On<FTaviur_Manage>(m => { editShown = true; Ui.Get<SimpleButton>(m, "btnCancel").PerformClick(); });
+                Ui.Expect<FTaviur_Manage>(m => { editShown = true; Ui.Get<SimpleButton>(m, "btnCancel").PerformClick(); });
                 int before = Ui.Messages.Count;
                 Ui.Get<SimpleButton>(d, "simpDel").PerformClick();
                 Assert.True(editShown);

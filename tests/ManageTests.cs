@@ -26,7 +26,7 @@ namespace Sto_Product.Tests
     public class ManageTests : IDisposable
     {
         PMain p0;
-        public ManageTests() { App.Init(); Ui.Reset(); failure = null; pending = 0; }
+        public ManageTests() { App.Init(); Ui.Reset(); }
         public void Dispose() { if (p0 != null) Ui.Run(() => p0.Close()); }
 
         [Fact]
@@ -221,7 +221,7 @@ namespace Sto_Product.Tests
                 Assert.Equal("2/2", lb.Text);
                 Assert.Equal(200, shown());
 
-                Dialog<FPhotoViewer>(v =>
+                Ui.Expect<FPhotoViewer>(v =>
                 {
                     Assert.Equal("查看大图 - " + code, v.Text);
                     Assert.Equal(new Size(200, 100), G<PictureEdit>(v, "pePhoto").Image.Size);
@@ -277,7 +277,7 @@ namespace Sto_Product.Tests
                 Assert.Equal("甲供應商", sup.Text);
                 sup.PerformClick(sup.Properties.Buttons[2]);   // X
                 Assert.True(FormPlugin.NULL.Contains(sup.EditValue));
-                Dialog<FTaviur>(t =>
+                Ui.Expect<FTaviur>(t =>
                 {
                     var tree = G<TreeList>(t, "tlTaviur");
                     tree.FocusedNode = tree.FindNodeByFieldValue("iTaviur", 3);
@@ -300,7 +300,7 @@ namespace Sto_Product.Tests
             Edit(id, m =>
             {
                 var cb = G<LookUpEdit>(m, "cbeManufactor");
-                Dialog<FManu>(f =>
+                Ui.Expect<FManu>(f =>
                 {
                     G<SimpleButton>(f, "ibtnAdd").PerformClick();
                     var v = G<GridView>(f, "gridView1");
@@ -345,7 +345,7 @@ namespace Sto_Product.Tests
         {
             Add(m =>
             {
-                Dialog<FGS1CodeList>(g =>
+                Ui.Expect<FGS1CodeList>(g =>
                 {
                     G<TextEdit>(g, "tbFilter").Text = "绿茶";
                     var v = G<GridView>(g, "gvGrid");
@@ -368,7 +368,7 @@ namespace Sto_Product.Tests
             App.Query("INSERT INTO sto_old_price(date,warehouse_id,group_num,old_price,new_price,old_in_price,new_in_price,user_id) VALUES('2024-02-03',1,@p0,20,25,8,9,1)", code);
             Edit(id, m =>
             {
-                Dialog<FPriceHistory>(h =>
+                Ui.Expect<FPriceHistory>(h =>
                 {
                     var v = G<GridView>(h, "gvHistory");
                     Assert.Equal(1, v.RowCount);
@@ -390,7 +390,7 @@ namespace Sto_Product.Tests
             App.Query("INSERT INTO pro_product_warehouse(warehouse_id,product_code,in_price,cost,supplier_id) VALUES(1,@p0,10,10,2)", code);
             Edit(id, m =>
             {
-                Dialog<FPriceTable>(t =>
+                Ui.Expect<FPriceTable>(t =>
                 {
                     Assert.Equal(4m, t.tbInQty.Value);
                     Assert.Equal(1, t.bteUnit._choosed_id);
@@ -524,35 +524,12 @@ namespace Sto_Product.Tests
 
         DataRow PMainRow(int id) => G<DataSet>(p0, "ds").Tables["ds_001"].Select("id=" + id)[0];
 
-        static Exception failure;
-        static int pending;   // dialogs expected and not yet opened
-
-        // The next T that opens is handed to act; a failure there closes it and fails the test in Do.
-        static void Dialog<T>(Action<T> act) where T : Form
-        {
-            pending++;
-            Ui.Expect<T>(f => { pending--; Guard(f, () => act(f)); });
-        }
-
-        static void Guard(Form f, Action a)
-        {
-            try { a(); } catch (Exception e) { if (failure == null) failure = e; }
-            if (f.Visible && f.Modal && f.DialogResult == DialogResult.None) f.DialogResult = DialogResult.Cancel;
-        }
-
-        static void Do(Action a)
-        {
-            Ui.Run(a);
-            if (failure != null) throw new Exception("in dialog: " + failure.Message, failure);
-            Assert.True(pending == 0, pending + " expected dialog(s) did not open");
-        }
-
         // 新增 / 修改 (on the row of product id) in PMain; act drives the Manage that opens.
         void Add(Action<Manage> act)
         {
             var p = Main();
-            Dialog(act);
-            Do(() => G<BarButtonItem>(p, "btnInAdd").PerformClick());
+            Ui.Expect(act);
+            Ui.Run(() => G<BarButtonItem>(p, "btnInAdd").PerformClick());
         }
 
         void Edit(int id, Action<Manage> act)
@@ -564,8 +541,8 @@ namespace Sto_Product.Tests
                 p.SetFocusNewRow_OnGrid(view, G<DataSet>(p, "ds").Tables["ds_001"], id, "id");
                 Assert.Equal(id, I(view.GetFocusedDataRow()["id"]));
             });
-            Dialog(act);
-            Do(() => G<BarButtonItem>(p, "btnInEdit").PerformClick());
+            Ui.Expect(act);
+            Ui.Run(() => G<BarButtonItem>(p, "btnInEdit").PerformClick());
         }
 
         static void Click(Form f, string button)
@@ -618,7 +595,7 @@ namespace Sto_Product.Tests
         // The _btnEdit's … chooser (a form named "chooser"): picks the row with id, then OK.
         static void Choose(_btnEdit e, int id)
         {
-            When(f => f.Name == "chooser", f =>
+            Ui.Expect(f => f.Name == "chooser", f =>
             {
                 var list = (ListBox)f.Controls["list"];
                 var t = (DataTable)list.DataSource;
@@ -631,28 +608,13 @@ namespace Sto_Product.Tests
         // Answers the next OpenFileDialog with path: Mono's dialog form, its owner's file name box, then Open.
         static void AnswerFileDialog(string path)
         {
-            When(f => f.GetType().FullName.EndsWith("CommonDialog+DialogForm"), f =>
+            Ui.Expect(f => f.GetType().FullName.EndsWith("CommonDialog+DialogForm"), f =>
             {
                 const BindingFlags nf = BindingFlags.Instance | BindingFlags.NonPublic;
                 var owner = f.GetType().GetField("owner", nf).GetValue(f);
                 ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", nf).GetValue(owner)).Text = path;
                 ((Button)typeof(FileDialog).GetField("openSaveButton", nf).GetValue(owner)).PerformClick();
             });
-        }
-
-        // Like Dialog, for forms told apart by more than their type; call on the UI thread.
-        static void When(Func<Form, bool> match, Action<Form> act)
-        {
-            pending++;
-            var timer = new System.Windows.Forms.Timer { Interval = 50 };
-            timer.Tick += (s, e) =>
-            {
-                var f = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.Visible && match(x));
-                if (f == null) return;
-                timer.Stop(); timer.Dispose(); pending--;
-                Guard(f, () => act(f));
-            };
-            timer.Start();
         }
 
         // Keeps the UI thread's messages going until cond holds (photo downloads run in the background).

@@ -74,12 +74,6 @@ namespace Sto_Product.Tests
         static object Cell(PMain f, int id, string field) { int h = Handle(f, id); return Ui.Run(() => View(f).GetRowCellValue(h, field)); }
         static int FocusedId(PMain f) => Ui.Run(() => Convert.ToInt32(View(f).GetFocusedDataRow()["id"]));
 
-        /// <summary>Handles the next form of type T: act runs on the UI thread, then the form is closed unless act closed it.</summary>
-        static void Expect<T>(Action<T> act) where T : Form
-        {
-            Ui.Expect<T>(d => { try { act(d); } finally { if (d.DialogResult == DialogResult.None) d.Close(); } });
-        }
-
         /// <summary>Fills Manage as a user does (name, unit, category, code, one barcode typed in a new row) and saves.</summary>
         static void FillManageAndSave(Manage m, string name, int unit, string code, string barcode)
         {
@@ -100,35 +94,9 @@ namespace Sto_Product.Tests
         /// <summary>新增 → Manage → 保存; returns the new product's id.</summary>
         static int AddThroughManage(PMain f, string code, string name, string barcode)
         {
-            Expect<Manage>(m => FillManageAndSave(m, name, 2, code, barcode));
+            Ui.Expect<Manage>(m => FillManageAndSave(m, name, 2, code, barcode));
             Press(f, "btnInAdd");
             return Convert.ToInt32(App.Scalar("SELECT id FROM pro_product WHERE code = @p0", code));
-        }
-
-        /// <summary>Closes d once no message box is open (a form whose Load shows an error can't close inside that Load).</summary>
-        static void CloseWhenIdle(Form d)
-        {
-            var t = new Timer { Interval = 200 };
-            t.Tick += (s, e) =>
-            {
-                if (Application.OpenForms.Cast<Form>().Any(o => o.GetType().FullName.Contains("MessageBox"))) return;
-                if (d.IsDisposed || !d.Visible) { t.Stop(); t.Dispose(); return; }
-                d.Close();
-            };
-            t.Start();
-        }
-
-        /// <summary>Runs act on the print preview (FormPlugin.ShowPrint's form "PrintPreview", or a PrintPreviewDialog) that body opens, then closes it.</summary>
-        static void WhilePreview(Action body, Action<Form> act)
-        {
-            var t = new Timer { Interval = 100 };
-            t.Tick += (s, e) =>
-            {
-                foreach (Form o in Application.OpenForms.Cast<Form>().ToList())
-                    if (o.Visible && (o.Name == "PrintPreview" || o is PrintPreviewDialog)) { t.Stop(); act(o); o.Close(); }
-            };
-            t.Start();
-            try { body(); } finally { t.Stop(); t.Dispose(); }
         }
 
         [Fact]
@@ -173,7 +141,7 @@ namespace Sto_Product.Tests
             {
                 string code = "P2" + U;
                 bool empty = false;
-                Expect<Manage>(m =>
+                Ui.Expect<Manage>(m =>
                 {
                     empty = Ui.Get<TextEdit>(m, "tbeProductName").Text == "" && m.i_ID == -1;
                     FillManageAndSave(m, "P2 新商品", 2, code, "P2BC" + U);
@@ -201,15 +169,15 @@ namespace Sto_Product.Tests
 
                 // 修改: rename and save
                 FocusId(f, id);
-                Expect<Manage>(m => { opened.Add(m.i_ID); FillManageAndSave(m, "P3 改名一", 2, null, null); });
+                Ui.Expect<Manage>(m => { opened.Add(m.i_ID); FillManageAndSave(m, "P3 改名一", 2, null, null); });
                 Press(f, "btnInEdit");
                 Assert.Equal("P3 改名一", Cell(f, id, "name"));
 
                 // F2 and the menu open it too (closed without saving)
                 FocusId(f, id);
-                Expect<Manage>(m => opened.Add(Ui.Get<TextEdit>(m, "tbeProductName").Text == "P3 改名一" ? m.i_ID : -2));
+                Ui.Expect<Manage>(m => opened.Add(Ui.Get<TextEdit>(m, "tbeProductName").Text == "P3 改名一" ? m.i_ID : -2));
                 Ui.Run(() => Ui.Call(f, "OnKeyDown", new KeyEventArgs(Keys.F2)));
-                Expect<Manage>(m => opened.Add(m.i_ID));
+                Ui.Expect<Manage>(m => opened.Add(m.i_ID));
                 Menu(f, "miInEdit");
 
                 // double click on the row: rename again
@@ -223,7 +191,7 @@ namespace Sto_Product.Tests
                     return Point.Empty;
                 });
                 Assert.NotEqual(Point.Empty, pt);
-                Expect<Manage>(m => { opened.Add(m.i_ID); FillManageAndSave(m, "P3 改名二", 3, null, null); });
+                Ui.Expect<Manage>(m => { opened.Add(m.i_ID); FillManageAndSave(m, "P3 改名二", 3, null, null); });
                 Ui.Run(() => Ui.Call(grid, "OnMouseDoubleClick", new MouseEventArgs(MouseButtons.Left, 2, pt.X, pt.Y, 0)));
 
                 Assert.Equal(new[] { id, id, id, id }, opened);
@@ -270,7 +238,7 @@ namespace Sto_Product.Tests
             {
                 FocusId(f, id);
                 decimal shown = 0;
-                Expect<FChangeUnit>(u =>
+                Ui.Expect<FChangeUnit>(u =>
                 {
                     Ui.Get<_btnEdit>(u, "btnUnit")._choosed_id = 3;
                     Ui.Get<CalcEdit>(u, "cedRate").Value = 2m;
@@ -310,14 +278,14 @@ namespace Sto_Product.Tests
                     Ui.Get<SimpleButton>(r, "btnOK").PerformClick();
                 };
                 // bar 商品替換: both products picked in the dialog
-                Expect<FReplaceProduct>(r => replace(r, true));
+                Ui.Expect<FReplaceProduct>(r => replace(r, true));
                 Press(f, "btnWriteOff");
                 Assert.Equal(newId, FocusedId(f));
 
                 // menu 商品替換: the focused product comes preset as the old one
                 FocusId(f, oldId);
                 object preset = null;
-                Expect<FReplaceProduct>(r => { preset = r.lueProductName1.EditValue; replace(r, false); });
+                Ui.Expect<FReplaceProduct>(r => { preset = r.lueProductName1.EditValue; replace(r, false); });
                 Menu(f, "miReplaceProduct");
                 Assert.Equal(oldCode, Convert.ToString(preset));
                 Assert.Equal(newId, FocusedId(f));
@@ -352,13 +320,13 @@ namespace Sto_Product.Tests
                     seen.Add(d.GetType().Name + " wh" + d.lueWarehouse.EditValue + " rows" + v.RowCount + " balance" + N(v.GetRowCellValue(last, "balance")) + " value" + N(v.GetRowCellValue(last, "stock_value")));
                 };
                 FocusId(f, id);
-                Expect<PluginForms.FProductMovesByFifo>(d => read(d));
+                Ui.Expect<PluginForms.FProductMovesByFifo>(d => read(d));
                 Menu(f, "miProductMoves");
 
                 Ui.Run(() => Ui.Get<BarEditItem>(f, "lueWarehouse").EditValue = 2);
                 Press(f, "btnReLoad");
                 FocusId(f, id);
-                Expect<PluginForms.FProductMovesByAvg>(d => read(d));
+                Ui.Expect<PluginForms.FProductMovesByAvg>(d => read(d));
                 Menu(f, "miProductMoves");
 
                 // FIFO: 15 out take 10@5 + 5@7, leaving 5@7; average: 15 out at 6, leaving 5@6
@@ -378,7 +346,7 @@ namespace Sto_Product.Tests
             {
                 FocusId(f, id);
                 var rows = new List<string>();
-                Expect<FStoProductHistory>(h =>
+                Ui.Expect<FStoProductHistory>(h =>
                 {
                     var v = Ui.Get<GridView>(h, "gridView1");
                     for (int i = 0; i < v.RowCount; i++)
@@ -401,7 +369,7 @@ namespace Sto_Product.Tests
             {
                 Ui.Run(() => View(f).FocusedRowHandle = 0);
                 int found = 0;
-                Expect<FSearchByBarcode>(s =>
+                Ui.Expect<FSearchByBarcode>(s =>
                 {
                     var box = Ui.Get<TextEdit>(s, "txtBarcode");
                     box.EditValue = "P9BC" + U;
@@ -426,12 +394,13 @@ namespace Sto_Product.Tests
             try
             {
                 string row = null; int pages = 0;
-                Expect<FPriceListPrint>(p =>
+                Ui.Expect<FPriceListPrint>(p =>
                 {
                     var v = Ui.Get<GridView>(p, "gridView1"); int i = RowOf(v, code);
                     row = N(v.GetRowCellValue(i, "price")) + "/" + N(v.GetRowCellValue(i, "price_tax"));
-                    WhilePreview(() => Ui.Get<SimpleButton>(p, "btnPrint").PerformClick(),
+                    Ui.Expect(o => o.Name == "PrintPreview" || o is PrintPreviewDialog,
                         o => pages = Math.Max(1, o.Controls.Count > 0 ? o.Controls[0].Controls.Count : 0));
+                    Ui.Get<SimpleButton>(p, "btnPrint").PerformClick();
                 });
                 Press(f, "btnPriceList");
                 Assert.Equal("20/21", row);
@@ -447,7 +416,7 @@ namespace Sto_Product.Tests
             try
             {
                 bool opened = false;
-                Ui.Expect<FPrintBarcode>(p => { opened = true; CloseWhenIdle(p); });
+                Ui.Expect<FPrintBarcode>(p => opened = true);
                 Press(f, "btnBarcodePrint");
                 Assert.True(opened);
                 Assert.Contains(Ui.Messages, s => s.Contains("-1959576189"));   // the hidden product query reached the database
@@ -465,7 +434,7 @@ namespace Sto_Product.Tests
             try
             {
                 string row = null;
-                Expect<FPriceLogList>(l =>
+                Ui.Expect<FPriceLogList>(l =>
                 {
                     var v = Ui.Get<GridView>(l, "gridView1"); int i = RowOf(v, code);
                     row = v.GetRowCellValue(i, "name") + "/" + v.GetRowCellValue(i, "warehouse_name") + "/" + N(v.GetRowCellValue(i, "old_price")) + ">" + N(v.GetRowCellValue(i, "new_price"));
@@ -483,7 +452,7 @@ namespace Sto_Product.Tests
             try
             {
                 bool opened = false;
-                Ui.Expect<FPriceChangeMany>(p => { opened = true; CloseWhenIdle(p); });
+                Ui.Expect<FPriceChangeMany>(p => opened = true);
                 Press(f, "btnPriceChangeMany");
                 Assert.True(opened);
                 Assert.Contains(Ui.Messages, s => s.Contains("-1959563058"));

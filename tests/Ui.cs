@@ -12,8 +12,10 @@ namespace Sto_Product.Tests
     public static class Ui
     {
         static Control marshal;
-        static readonly List<KeyValuePair<Func<Form, bool>, Action<Form>>> expected = new List<KeyValuePair<Func<Form, bool>, Action<Form>>>();
+        sealed class Expectation { public Func<Form, bool> Match; public Action<Form> Act; public string What; }
+        static readonly List<Expectation> expected = new List<Expectation>();   // dialogs expected and not yet opened
         static readonly HashSet<Form> seen = new HashSet<Form>();
+        static Exception failure;   // the first failure inside a handler, thrown by the Ui.Run it happened in
         public static readonly List<string> Messages = new List<string>();
         public static DialogResult Answer = DialogResult.Yes;
 
@@ -37,7 +39,8 @@ namespace Sto_Product.Tests
             marshal = m;
         }
 
-        /// <summary>Runs f on the UI thread; dialogs it opens are answered by the handlers given to Expect.</summary>
+        /// <summary>Runs f on the UI thread; dialogs it opens are answered by the handlers given to Expect. Then fails with a
+        /// handler's failure, f's own, or when a dialog expected before (or during) it never opened.</summary>
         public static T Run<T>(Func<T> f, int seconds = 120)
         {
             T result = default(T); Exception error = null;
@@ -51,44 +54,85 @@ namespace Sto_Product.Tests
                 marshal.BeginInvoke((MethodInvoker)CloseDialogs);
                 throw new TimeoutException("UI action did not end; messages: " + string.Join(" | ", Messages));
             }
+            if (error == null) marshal.Invoke((MethodInvoker)(() => Application.DoEvents()));
+            Exception inDialog; var missed = new List<string>();
+            lock (expected)
+            {
+                inDialog = failure; failure = null;
+                foreach (var x in expected) missed.Add(x.What);
+                expected.Clear();
+            }
+            if (inDialog != null)
+                throw new Exception("in a dialog: " + inDialog.Message + (error != null ? " (then the action failed: " + error.Message + ")" : ""), inDialog);
             if (error != null) throw new Exception("UI action failed: " + error, error);
-            marshal.Invoke((MethodInvoker)(() => Application.DoEvents()));
+            if (missed.Count > 0) throw new Exception("expected dialog(s) did not open: " + string.Join(", ", missed));
             return result;
         }
 
         public static void Run(Action a, int seconds = 120) { Run<object>(() => { a(); return null; }, seconds); }
 
-        /// <summary>The next form of type T that opens is handed to act (run on the UI thread).</summary>
-        public static void Expect<T>(Action<T> act) where T : Form
+        /// <summary>The next form of type T that opens is handed to act, on the UI thread; see Expect(match, act).</summary>
+        public static void Expect<T>(Action<T> act) where T : Form { Add(f => f is T, f => act((T)f), typeof(T).Name); }
+
+        /// <summary>The next form that match takes is handed to act (run on the UI thread) once it is visible and enabled and no
+        /// message box is up (one from its Load is answered first). A failure in act is kept for Ui.Run to throw; the form is
+        /// closed if act left it open. The Ui.Run that follows fails if no such form opened.</summary>
+        public static void Expect(Func<Form, bool> match, Action<Form> act) { Add(match, act, "a form by predicate"); }
+
+        static void Add(Func<Form, bool> match, Action<Form> act, string what)
         {
-            lock (expected) expected.Add(new KeyValuePair<Func<Form, bool>, Action<Form>>(f => f is T, f => act((T)f)));
+            lock (expected) expected.Add(new Expectation { Match = match, Act = act, What = what });
         }
 
-        public static void Reset() { lock (expected) expected.Clear(); Messages.Clear(); Answer = DialogResult.Yes; }
+        public static void Reset()
+        {
+            lock (expected) { expected.Clear(); failure = null; }
+            Messages.Clear(); Answer = DialogResult.Yes;
+        }
+
+        static bool IsMessageBox(Form f) => f.GetType().FullName.Contains("MessageBox");
 
         static void Poll()
         {
-            foreach (Form f in new List<Form>(OpenForms()))
+            var forms = new List<Form>(OpenForms());
+            bool boxUp = false;
+            foreach (Form f in forms)
             {
-                if (seen.Contains(f) || !f.Visible) continue;
-                if (f.GetType().FullName.Contains("MessageBox"))
-                {
-                    seen.Add(f);
-                    var fi = f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
-                    Messages.Add(fi != null ? (string)fi.GetValue(f) : f.Text);
-                    var answer = Answer;
-                    f.BeginInvoke((MethodInvoker)(() => f.DialogResult = answer));
-                    continue;
-                }
-                KeyValuePair<Func<Form, bool>, Action<Form>> hit = default(KeyValuePair<Func<Form, bool>, Action<Form>>);
+                if (f.IsDisposed || !f.Visible || !IsMessageBox(f)) continue;
+                boxUp = true;
+                if (!seen.Add(f)) continue;
+                var fi = f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
+                Messages.Add(fi != null ? (string)fi.GetValue(f) : f.Text);
+                var answer = Answer;
+                f.BeginInvoke((MethodInvoker)(() => f.DialogResult = answer));
+            }
+            if (boxUp) return;
+            foreach (Form f in forms)
+            {
+                if (seen.Contains(f) || f.IsDisposed || !f.Visible || !f.Enabled) continue;
+                Expectation hit;
                 lock (expected)
                 {
-                    int i = expected.FindIndex(p => p.Key(f));
+                    int i = expected.FindIndex(x => x.Match(f));
                     if (i < 0) continue;
                     hit = expected[i]; expected.RemoveAt(i);
                 }
                 seen.Add(f);
-                f.BeginInvoke((MethodInvoker)(() => hit.Value(f)));
+                f.BeginInvoke((MethodInvoker)(() => Drive(f, hit.Act)));
+            }
+        }
+
+        static void Drive(Form f, Action<Form> act)
+        {
+            try { act(f); }
+            catch (Exception e) { lock (expected) if (failure == null) failure = e; }
+            finally
+            {
+                if (!f.IsDisposed && f.Visible)
+                {
+                    if (!f.Modal) f.Close();
+                    else if (f.DialogResult == DialogResult.None) f.DialogResult = DialogResult.Cancel;
+                }
             }
         }
 
