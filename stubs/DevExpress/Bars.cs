@@ -151,14 +151,9 @@ namespace DevExpress.XtraBars
         public BarLinkUserDefines UserDefine { get; set; }
     }
 
-    public partial class LinksInfo : IEnumerable<LinkPersistInfo>
+    public partial class LinksInfo : DevExpress.Utils.ItemList<LinkPersistInfo>
     {
-        readonly List<LinkPersistInfo> list = new List<LinkPersistInfo>();
-        public int Count => list.Count;
-        public LinkPersistInfo this[int index] => list[index];
         public void AddRange(LinkPersistInfo[] infos) => list.AddRange(infos);
-        public IEnumerator<LinkPersistInfo> GetEnumerator() => list.GetEnumerator();
-        IEnumerator IEnumerable.GetEnumerator() => list.GetEnumerator();
     }
 
     public partial class BarOptions
@@ -208,38 +203,23 @@ namespace DevExpress.XtraBars
         }
     }
 
-    public partial class Bars : IEnumerable<Bar>
+    public partial class Bars : DevExpress.Utils.ItemList<Bar>
     {
-        readonly List<Bar> list = new List<Bar>();
         internal BarManager Manager;
-        public int Count => list.Count;
-        public Bar this[int index] => list[index];
         public void Add(Bar bar) { bar.Manager = Manager; list.Add(bar); }
         public void AddRange(Bar[] bars) { foreach (var b in bars) Add(b); }
-        public IEnumerator<Bar> GetEnumerator() => list.GetEnumerator();
-        IEnumerator IEnumerable.GetEnumerator() => list.GetEnumerator();
     }
 
-    public partial class BarItems : IEnumerable<BarItem>
+    public partial class BarItems : DevExpress.Utils.ItemList<BarItem>
     {
-        readonly List<BarItem> list = new List<BarItem>();
         internal BarManager Manager;
-        public int Count => list.Count;
-        public BarItem this[int index] => list[index];
         public void Add(BarItem item) { item.Manager = Manager; if (!list.Contains(item)) list.Add(item); }
         public void AddRange(BarItem[] items) { foreach (var i in items) Add(i); }
-        public IEnumerator<BarItem> GetEnumerator() => list.GetEnumerator();
-        IEnumerator IEnumerable.GetEnumerator() => list.GetEnumerator();
     }
 
-    public partial class BarDockControls : IEnumerable<BarDockControl>
+    public partial class BarDockControls : DevExpress.Utils.ItemList<BarDockControl>
     {
-        readonly List<BarDockControl> list = new List<BarDockControl>();
-        public int Count => list.Count;
-        public BarDockControl this[int index] => list[index];
         public void Add(BarDockControl c) => list.Add(c);
-        public IEnumerator<BarDockControl> GetEnumerator() => list.GetEnumerator();
-        IEnumerator IEnumerable.GetEnumerator() => list.GetEnumerator();
     }
 
     /// <summary>The strip of the form where bars of one side are docked (holds their ToolStrips).</summary>

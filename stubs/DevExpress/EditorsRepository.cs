@@ -39,20 +39,15 @@ namespace DevExpress.XtraEditors.Controls
         public bool Enabled { get => enabled; set { enabled = value; Owner?.Changed(); } }
     }
 
-    public partial class EditorButtonCollection : IEnumerable<EditorButton>
+    public partial class EditorButtonCollection : DevExpress.Utils.ItemList<EditorButton>
     {
-        readonly List<EditorButton> list = new List<EditorButton>();
         internal DevExpress.XtraEditors.Repository.RepositoryItem Repo;
         internal bool HasDefault; // the item's default button, replaced by the first Add/AddRange
         void DropDefault() { if (HasDefault) { list.Clear(); HasDefault = false; } }
         internal void Changed() => Repo?.OnPropertiesChanged();
-        public int Count => list.Count;
-        public EditorButton this[int index] => list[index];
         public int Add(EditorButton b) { DropDefault(); b.Owner = this; list.Add(b); Changed(); return list.Count - 1; }
         public void AddRange(EditorButton[] buttons) { DropDefault(); foreach (var b in buttons) { b.Owner = this; list.Add(b); } Changed(); }
         public void Clear() { list.Clear(); Changed(); }
-        public IEnumerator<EditorButton> GetEnumerator() => list.GetEnumerator();
-        IEnumerator IEnumerable.GetEnumerator() => list.GetEnumerator();
     }
 
     public class ButtonPressedEventArgs : EventArgs
@@ -77,14 +72,9 @@ namespace DevExpress.XtraEditors.Controls
         public HorzAlignment Alignment { get; set; }
     }
 
-    public partial class LookUpColumnInfoCollection : IEnumerable<LookUpColumnInfo>
+    public partial class LookUpColumnInfoCollection : DevExpress.Utils.ItemList<LookUpColumnInfo>
     {
-        readonly List<LookUpColumnInfo> list = new List<LookUpColumnInfo>();
-        public int Count => list.Count;
-        public LookUpColumnInfo this[int index] => list[index];
         public void AddRange(LookUpColumnInfo[] columns) => list.AddRange(columns);
-        public IEnumerator<LookUpColumnInfo> GetEnumerator() => list.GetEnumerator();
-        IEnumerator IEnumerable.GetEnumerator() => list.GetEnumerator();
     }
 
     public partial class ComboBoxItemCollection : IEnumerable
@@ -148,15 +138,10 @@ namespace DevExpress.XtraEditors.Repository
     }
 
     /// <summary>A container's list of repository items (GridControl.RepositoryItems, BarManager.RepositoryItems).</summary>
-    public partial class RepositoryItemCollection : IEnumerable<RepositoryItem>
+    public partial class RepositoryItemCollection : DevExpress.Utils.ItemList<RepositoryItem>
     {
-        readonly List<RepositoryItem> list = new List<RepositoryItem>();
-        public int Count => list.Count;
-        public RepositoryItem this[int index] => list[index];
         public int Add(RepositoryItem item) { list.Add(item); return list.Count - 1; }
         public void AddRange(RepositoryItem[] items) => list.AddRange(items);
-        public IEnumerator<RepositoryItem> GetEnumerator() => list.GetEnumerator();
-        IEnumerator IEnumerable.GetEnumerator() => list.GetEnumerator();
     }
 
     public partial class RepositoryItemTextEdit : RepositoryItem

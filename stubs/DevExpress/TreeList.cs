@@ -175,12 +175,7 @@ namespace DevExpress.XtraTreeList.Nodes
         public object this[TreeListColumn column] => column == null ? null : this[column.FieldName];
     }
 
-    public partial class TreeListNodes : IEnumerable<TreeListNode>
+    public partial class TreeListNodes : DevExpress.Utils.ItemList<TreeListNode>
     {
-        internal readonly List<TreeListNode> list = new List<TreeListNode>();
-        public int Count => list.Count;
-        public TreeListNode this[int index] => list[index];
-        public IEnumerator<TreeListNode> GetEnumerator() => list.GetEnumerator();
-        IEnumerator IEnumerable.GetEnumerator() => list.GetEnumerator();
     }
 }

@@ -53,3 +53,16 @@ namespace DevExpress.Utils
         public TextOptions TextOptions { get; } = new TextOptions();
     }
 }
+
+namespace DevExpress.Utils
+{
+    /// <summary>What the stand-in's typed collections share: a list, its count, index and enumeration.</summary>
+    public abstract class ItemList<T> : System.Collections.Generic.IEnumerable<T>
+    {
+        protected internal readonly System.Collections.Generic.List<T> list = new System.Collections.Generic.List<T>();
+        public int Count => list.Count;
+        public T this[int index] => list[index];
+        public System.Collections.Generic.IEnumerator<T> GetEnumerator() => list.GetEnumerator();
+        System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => list.GetEnumerator();
+    }
+}
