@@ -39,14 +39,14 @@ namespace Sto_Product.Tests
                 Assert.Equal("新增产品", m.Text);
                 Assert.Equal(1, G<_btnEdit>(m, "bteUnit")._choosed_id);   // unit 1 by default
                 G<TextEdit>(m, "tbeProductName").Text = "M1 商品";
-                Pick(m.bteCategory, 2);
+                Ui.Pick(m.bteCategory, 2);
                 G<TextEdit>(m, "tbeProductCode").Text = code;
                 TypeBarcode(m, b1);
                 TypeBarcode(m, b2);
                 G<ButtonEdit>(m, "bteSuppliers").EditValue = 12.5m;
                 G<CalcEdit>(m, "tbeMinInPrice").EditValue = 11m;
                 G<CalcEdit>(m, "tbLowestSalePrice").EditValue = 15m;
-                Pick(G<LookUpEdit>(m, "cbeSupplier"), 2);
+                Ui.Pick(G<LookUpEdit>(m, "cbeSupplier"), 2);
                 Tab(m, 3);
                 Click(m, "btnInsert2");
                 var sv = G<GridView>(m, "gvSupplierPrice");
@@ -84,7 +84,7 @@ namespace Sto_Product.Tests
                 Assert.Equal(code, tbCode.Text);
                 Assert.True(tbCode.Properties.ReadOnly);
                 G<TextEdit>(m, "tbeProductName").Text = "M2 改名";
-                Pick(m.bteCategory, 3);
+                Ui.Pick(m.bteCategory, 3);
                 G<CalcEdit>(m, "teStandardQty").EditValue = 6m;
                 tbCode.Text = code2;   // read-only to the user; the save still sends it through pro_product_change_code
                 foreach (var n in new[] { "cbpPhotoDisplay", "cbIsSnProduct", "cbeIsSamePriceUsed" })
@@ -166,10 +166,10 @@ namespace Sto_Product.Tests
                 var cost = G<ButtonEdit>(m, "bteSuppliers");
                 var sup = G<LookUpEdit>(m, "cbeSupplier");
                 Assert.Equal(10m, D(cost.EditValue));
-                Pick(wh, 2);
+                Ui.Pick(wh, 2);
                 Assert.Equal(new[] { 20m, 18m, 24m }, new[] { D(cost.EditValue), G<CalcEdit>(m, "tbeMinInPrice").Value, G<CalcEdit>(m, "tbLowestSalePrice").Value });
                 Assert.Equal("丙供應商", sup.Text);   // warehouse 2's supplier, from its own list
-                Pick(wh, 1);
+                Ui.Pick(wh, 1);
                 Assert.Equal(10m, D(cost.EditValue));
                 Assert.Equal("甲供應商", sup.Text);
 
@@ -273,7 +273,7 @@ namespace Sto_Product.Tests
             Edit(id, m =>
             {
                 var sup = G<LookUpEdit>(m, "cbeSupplier");
-                Pick(sup, 2);
+                Ui.Pick(sup, 2);
                 Assert.Equal("甲供應商", sup.Text);
                 sup.PerformClick(sup.Properties.Buttons[2]);   // X
                 Assert.True(FormPlugin.NULL.Contains(sup.EditValue));
@@ -309,7 +309,7 @@ namespace Sto_Product.Tests
                     G<SimpleButton>(f, "sbtnApply").PerformClick();
                 });
                 cb.PerformClick(cb.Properties.Buttons[1]);
-                Pick(cb, I(App.Scalar("SELECT ID FROM Manu WHERE ManuName=@p0", manu)));   // in the reloaded list
+                Ui.Pick(cb, I(App.Scalar("SELECT ID FROM Manu WHERE ManuName=@p0", manu)));   // in the reloaded list
                 Assert.Equal(manu, cb.Text);
                 Save(m);
             });
@@ -322,9 +322,17 @@ namespace Sto_Product.Tests
             string code = "M10" + Key();
             int id = MakeProduct(code, "101" + Key());
             Edit(id, m =>
+            {   // a choice from the dropdown, then the message loop goes on with a key; then a second dropdown of the form
+                Ui.Pick(G<_btnEdit>(m, "bteUnit"), 2);
+                Ui.Key(G<TextEdit>(m, "tbeProductName"), Keys.End);
+            }, m =>
+            {
+                Ui.Pick(m.bteCategory, 2);
+                Assert.Equal("飲料", m.bteCategory.Text);
+                Ui.Key(G<TextEdit>(m, "tbeProductName"), Keys.End);
+            }, m =>
             {
                 var unit = G<_btnEdit>(m, "bteUnit");
-                Pick(unit, 2);
                 Assert.Equal("盒", unit.Text);
                 unit.PerformClick(unit.Properties.Buttons[2]);   // clear
                 Assert.Equal(-1, unit._choosed_id);
@@ -446,8 +454,8 @@ namespace Sto_Product.Tests
                 Assert.Equal(new[] { "【名称】不能为空.", "【单位】没有选择.", "【归类】没有选择.", "【每批次生产数量】不能小于1.", "【编码】不能为空.",
                                      "【条码】至少要录入一个.", "【备注】不能大于700个字符." }, Ui.Messages.Single().Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries));
 
-                Pick(unit, 1);   // all right but the name, the harmless slip: only it is reported, and nothing is saved
-                Pick(m.bteCategory, 1);
+                Ui.Pick(unit, 1);   // all right but the name, the harmless slip: only it is reported, and nothing is saved
+                Ui.Pick(m.bteCategory, 1);
                 G<CalcEdit>(m, "teStandardQty").EditValue = 1m;
                 G<TextEdit>(m, "tbeProductCode").Text = code;
                 G<MemoEdit>(m, "teNotes").Text = "ok";
@@ -471,7 +479,7 @@ namespace Sto_Product.Tests
             Add(m =>
             {
                 G<TextEdit>(m, "tbeProductName").Text = "MD 商品";
-                Pick(m.bteCategory, 1);
+                Ui.Pick(m.bteCategory, 1);
                 G<TextEdit>(m, "tbeProductCode").Text = taken;
                 TypeBarcode(m, fresh);
                 G<ButtonEdit>(m, "bteSuppliers").EditValue = 7m;
@@ -524,7 +532,7 @@ namespace Sto_Product.Tests
 
         DataRow PMainRow(int id) => G<DataSet>(p0, "ds").Tables["ds_001"].Select("id=" + id)[0];
 
-        // 新增 / 修改 (on the row of product id) in PMain; act drives the Manage that opens.
+        // 新增 / 修改 (on the row of product id) in PMain; act (or steps, see Ui.Expect) drives the Manage that opens.
         void Add(Action<Manage> act)
         {
             var p = Main();
@@ -532,7 +540,7 @@ namespace Sto_Product.Tests
             Ui.Run(() => G<BarButtonItem>(p, "btnInAdd").PerformClick());
         }
 
-        void Edit(int id, Action<Manage> act)
+        void Edit(int id, params Action<Manage>[] steps)
         {
             var p = Main();
             Ui.Run(() =>
@@ -541,7 +549,7 @@ namespace Sto_Product.Tests
                 p.SetFocusNewRow_OnGrid(view, G<DataSet>(p, "ds").Tables["ds_001"], id, "id");
                 Assert.Equal(id, I(view.GetFocusedDataRow()["id"]));
             });
-            Ui.Expect(act);
+            Ui.Expect(steps);
             Ui.Run(() => G<BarButtonItem>(p, "btnInEdit").PerformClick());
         }
 
@@ -578,18 +586,6 @@ namespace Sto_Product.Tests
             if (!v.IsEditing || !FormPlugin.NULL.Contains(v.GetFocusedDataRow()["barcode"])) { v.CloseEditor(); Click(m, "btnInsert"); }
             v.ActiveEditor.EditValue = code;
             v.CloseEditor();
-        }
-
-        static DataRow RowOf(object o) => o as DataRow ?? (o as DataRowView)?.Row;
-
-        // Opens the lookup's dropdown and picks the row whose value is value.
-        static void Pick(LookUpEdit e, object value)
-        {
-            e.PerformClick(e.Properties.Buttons.Cast<EditorButton>().First(b => b.Kind == ButtonPredefines.Combo));
-            var lv = (ListView)e.PopupControl;
-            var want = RowOf(e.Properties.GetDataSourceRowByKeyValue(value));
-            lv.Items.Cast<ListViewItem>().First(i => RowOf(i.Tag) == want).Selected = true;
-            Ui.Call(lv, "OnItemActivate", EventArgs.Empty);
         }
 
         // The _btnEdit's … chooser (a form named "chooser"): picks the row with id, then OK.

@@ -125,8 +125,8 @@ namespace Sto_Product.Tests
                 Press(f, "btnReLoad");
                 Assert.Contains(a2, Ids(f)); Assert.DoesNotContain(b, Ids(f));
 
-                // the warehouse box: after 重新整理 the stock is that warehouse's
-                Ui.Run(() => Ui.Get<BarEditItem>(f, "lueWarehouse").EditValue = 2);
+                // the warehouse box, chosen from its dropdown and followed by a key: after 重新整理 the stock is that warehouse's
+                Ui.Run(() => { Ui.Pick((LookUpEdit)Ui.Get<BarEditItem>(f, "lueWarehouse").Editor, 2); Ui.Key(Ui.Get<GridControl>(f, "gridControl1"), Keys.Down); });
                 Press(f, "btnReLoad");
                 Assert.Equal(3m, D(Cell(f, a, "wh_qty")));
             }

@@ -1,9 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using DevExpress.XtraEditors;
+using DevExpress.XtraEditors.Controls;
 using Xunit;
 
 namespace Sto_Product.Tests
@@ -12,7 +15,7 @@ namespace Sto_Product.Tests
     public static class Ui
     {
         static Control marshal;
-        sealed class Expectation { public Func<Form, bool> Match; public Action<Form> Act; public string What; }
+        sealed class Expectation { public Func<Form, bool> Match; public Action<Form>[] Steps; public string What; }
         static readonly List<Expectation> expected = new List<Expectation>();   // dialogs expected and not yet opened
         static readonly HashSet<Form> seen = new HashSet<Form>();
         static Exception failure;   // the first failure inside a handler, thrown by the Ui.Run it happened in
@@ -30,7 +33,8 @@ namespace Sto_Product.Tests
                 timer.Tick += (s, e) => Poll();
                 timer.Start();
                 ready.Set();
-                Application.Run();
+                for (;;)   // a fault of the message loop itself (Mono's RunLoop) is kept for Ui.Run to throw; the loop goes on
+                    try { Application.Run(); } catch (Exception e) { lock (expected) if (failure == null) failure = e; }
             });
             t.SetApartmentState(ApartmentState.STA);
             t.IsBackground = true;
@@ -63,7 +67,7 @@ namespace Sto_Product.Tests
                 expected.Clear();
             }
             if (inDialog != null)
-                throw new Exception("in a dialog: " + inDialog.Message + (error != null ? " (then the action failed: " + error.Message + ")" : ""), inDialog);
+                throw new Exception("on the UI thread: " + inDialog.Message + (error != null ? " (then the action failed: " + error.Message + ")" : ""), inDialog);
             if (error != null) throw new Exception("UI action failed: " + error, error);
             if (missed.Count > 0) throw new Exception("expected dialog(s) did not open: " + string.Join(", ", missed));
             return result;
@@ -71,17 +75,21 @@ namespace Sto_Product.Tests
 
         public static void Run(Action a, int seconds = 120) { Run<object>(() => { a(); return null; }, seconds); }
 
-        /// <summary>The next form of type T that opens is handed to act, on the UI thread; see Expect(match, act).</summary>
-        public static void Expect<T>(Action<T> act) where T : Form { Add(f => f is T, f => act((T)f), typeof(T).Name); }
+        /// <summary>The next form of type T that opens is handed to the steps, on the UI thread; see Expect(match, act).</summary>
+        public static void Expect<T>(params Action<T>[] steps) where T : Form
+        {
+            Add(f => f is T, Array.ConvertAll(steps, a => (Action<Form>)(f => a((T)f))), typeof(T).Name);
+        }
 
         /// <summary>The next form that match takes is handed to act (run on the UI thread) once it is visible and enabled and no
         /// message box is up (one from its Load is answered first). A failure in act is kept for Ui.Run to throw; the form is
-        /// closed if act left it open. The Ui.Run that follows fails if no such form opened.</summary>
-        public static void Expect(Func<Form, bool> match, Action<Form> act) { Add(match, act, "a form by predicate"); }
+        /// closed if act left it open. The Ui.Run that follows fails if no such form opened. With several steps, each runs after
+        /// the form's message loop has handed on what the one before queued (Key).</summary>
+        public static void Expect(Func<Form, bool> match, Action<Form> act) { Add(match, new[] { act }, "a form by predicate"); }
 
-        static void Add(Func<Form, bool> match, Action<Form> act, string what)
+        static void Add(Func<Form, bool> match, Action<Form>[] steps, string what)
         {
-            lock (expected) expected.Add(new Expectation { Match = match, Act = act, What = what });
+            lock (expected) expected.Add(new Expectation { Match = match, Steps = steps, What = what });
         }
 
         public static void Reset()
@@ -118,22 +126,48 @@ namespace Sto_Product.Tests
                     hit = expected[i]; expected.RemoveAt(i);
                 }
                 seen.Add(f);
-                f.BeginInvoke((MethodInvoker)(() => Drive(f, hit.Act)));
+                f.BeginInvoke((MethodInvoker)(() => Drive(f, hit.Steps, 0)));
             }
         }
 
-        static void Drive(Form f, Action<Form> act)
+        static void Drive(Form f, Action<Form>[] steps, int i)
         {
-            try { act(f); }
+            bool next = false;
+            try { steps[i](f); next = i + 1 < steps.Length; }
             catch (Exception e) { lock (expected) if (failure == null) failure = e; }
             finally
             {
-                if (!f.IsDisposed && f.Visible)
+                if (next && !f.IsDisposed && f.Visible) f.BeginInvoke((MethodInvoker)(() => Drive(f, steps, i + 1)));
+                else if (!f.IsDisposed && f.Visible)
                 {
                     if (!f.Modal) f.Close();
                     else if (f.DialogResult == DialogResult.None) f.DialogResult = DialogResult.Cancel;
                 }
             }
+        }
+
+        /// <summary>Opens the lookup's dropdown and clicks the row whose value is value in its list.</summary>
+        public static void Pick(LookUpEdit e, object value)
+        {
+            e.PerformClick(e.Properties.Buttons.Cast<EditorButton>().First(b => b.Kind == ButtonPredefines.Combo));
+            var lv = (ListView)e.PopupControl;
+            var want = e.Properties.GetDataSourceRowByKeyValue(value);
+            var item = lv.Items.Cast<ListViewItem>().First(i => Row(i.Tag) == Row(want));
+            item.Selected = true;
+            Call(lv, "OnMouseClick", new MouseEventArgs(MouseButtons.Left, 1, item.Bounds.X + 2, item.Bounds.Y + 2, 0));
+        }
+
+        static DataRow Row(object o) => o as DataRow ?? (o as DataRowView)?.Row;
+
+        /// <summary>Presses key on c as the keyboard does: its messages go into the UI thread's queue (Mono's X11 driver), and the
+        /// message loop hands them on once the code on the UI thread that called Key has returned.</summary>
+        public static void Key(Control c, Keys key)
+        {
+            var post = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUI").GetMethods(BindingFlags.Static | BindingFlags.NonPublic)
+                .First(m => m.Name == "PostMessage" && m.GetParameters().Length == 4 && m.GetParameters()[0].ParameterType == typeof(IntPtr));
+            var msg = post.GetParameters()[1].ParameterType;
+            foreach (int m in new[] { 0x100, 0x101 })   // WM_KEYDOWN, WM_KEYUP
+                post.Invoke(null, new object[] { c.Handle, Enum.ToObject(msg, m), (IntPtr)(int)key, IntPtr.Zero });
         }
 
         static IEnumerable<Form> OpenForms()

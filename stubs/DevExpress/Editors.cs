@@ -3,6 +3,7 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Globalization;
+using System.Reflection;
 using System.Windows.Forms;
 using DevExpress.Utils;
 using DevExpress.XtraEditors.Controls;
@@ -241,7 +242,9 @@ namespace DevExpress.XtraEditors
             var host = new ToolStripControlHost(c) { AutoSize = false, Size = c.Size, Margin = Padding.Empty, Padding = Padding.Empty };
             p.Items.Add(host);
             p.Closed += (s, e) =>
-            {   // closed by the user (click outside, Esc) or by ClosePopup: dispose it (Mono crashes finalizing an undisposed one)
+            {   // closed by the user (click outside, Esc) or by ClosePopup: let go of the keyboard, then dispose it (Mono crashes
+                // finalizing an undisposed one)
+                Release(p);
                 if (popup == p) popup = null;
                 if (IsHandleCreated) BeginInvoke((Action)p.Dispose); else p.Dispose();
             };
@@ -253,7 +256,11 @@ namespace DevExpress.XtraEditors
             if (p == null) return;
             if (p.Visible) p.Close(); else p.Dispose();
         }
-        protected override void OnHandleDestroyed(EventArgs e) { var p = popup; popup = null; p?.Dispose(); base.OnHandleDestroyed(e); }
+        protected override void OnHandleDestroyed(EventArgs e) { var p = popup; popup = null; if (p != null) { Release(p); p.Dispose(); } base.OnHandleDestroyed(e); }
+        // Mono's ToolStripDropDown.Close, unlike its dismissal by a click outside or Esc, leaves the dropdown as the message loop's
+        // keyboard capture, whose Handle the loop reads at the next key or click: a closed dropdown lets go of it.
+        static readonly PropertyInfo keyboardActive = typeof(ToolStrip).GetProperty("KeyboardActive", BindingFlags.Instance | BindingFlags.NonPublic);
+        static void Release(ToolStripDropDown p) => keyboardActive?.SetValue(p, false, null);
         /// <summary>The popup's content while it is open (tests can drive it).</summary>
         public Control PopupControl => popup != null && popup.Items.Count > 0 ? ((ToolStripControlHost)popup.Items[0]).Control : null;
     }
