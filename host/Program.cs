@@ -44,14 +44,15 @@ namespace Sto_Product.Host
             return "";
         }
 
-        /// <summary>No argument: PMain. A product id: PMain as a picker on it; the result is printed when it closes.</summary>
+        /// <summary>No argument: PMain. A product id: PMain as a picker on it, shown modally as a calling program does, so that
+        /// its own DialogResult closes it; the result is printed when it closes.</summary>
         [STAThread]
         public static void Main(string[] args)
         {
             Configure(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "settings.ini"));
             var main = new PMain();
-            if (args.Length > 0) main.paramList = new object[] { int.Parse(args[0]) };
-            Application.Run(main);
+            if (args.Length > 0) { main.paramList = new object[] { int.Parse(args[0]) }; main.ShowDialog(); }
+            else Application.Run(main);
             if (main.resultList != null) Console.WriteLine("id=" + main.resultList[0] + " IsDBChanged=" + main.resultList[1]);
         }
     }

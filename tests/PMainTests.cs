@@ -533,32 +533,27 @@ namespace Sto_Product.Tests
         public void P17_Picker_focuses_the_given_product_and_returns_the_choice()
         {
             int a = Product("P17A" + U, "P17 甲"), b = Product("P17B" + U, "P17 乙");
-            var f = Open(b);
-            try
+            Assert.Equal("id=" + a + " IsDBChanged=False", Picker(b, f =>
             {
-                Assert.Equal(BarItemVisibility.Always, Ui.Run(() => Bar(f, "btnOk").Visibility));
-                Assert.Equal(b, FocusedId(f));
-                FocusId(f, a);
-                Press(f, "btnOk");
-                Assert.Equal(DialogResult.OK, Ui.Run(() => f.DialogResult));
-                Close(f);
-                Assert.Equal(new object[] { a, false }, f.resultList);
-            }
-            finally { Close(f); }
-
-            f = Open(a);
-            try
-            {
-                Assert.Equal(a, FocusedId(f));
-                Press(f, "btnCancel");
-                Assert.Equal(DialogResult.Cancel, Ui.Run(() => f.DialogResult));
-                Close(f);
-                Assert.Equal(new object[] { -1, false }, f.resultList);
-            }
-            finally { Close(f); }
+                Assert.Equal(BarItemVisibility.Always, Bar(f, "btnOk").Visibility);
+                var v = View(f);
+                Assert.Equal(b, Convert.ToInt32(v.GetFocusedDataRow()["id"]));
+                v.FocusedRowHandle = Enumerable.Range(0, v.RowCount).First(h => Convert.ToInt32(v.GetRowCellValue(h, "id")) == a);
+                Bar(f, "btnOk").PerformClick();
+            }));
+            Assert.Equal("id=-1 IsDBChanged=False", Picker(a, f => Bar(f, "btnCancel").PerformClick()));
         }
 
-        // ---------------------------------------------------------------- rules and branches
+        /// <summary>Runs the host as `./start id` (PMain as a picker on id), with act driving PMain; returns what the host prints.</summary>
+        static string Picker(int id, Action<PMain> act)
+        {
+            Ui.Expect<PMain>(f => { Assert.True(f.Modal, "not shown modally: its DialogResult would not close it"); act(f); });
+            var output = new StringWriter(); var console = Console.Out;
+            Console.SetOut(output);
+            try { Ui.Run(() => Host.Program.Main(new[] { id.ToString() })); }
+            finally { Console.SetOut(console); }
+            return output.ToString().Trim();
+        }
 
         [Fact]
         public void SearchType_box_sets_contains_equals_or_begins_with_filtering()
