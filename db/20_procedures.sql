@@ -28,7 +28,8 @@ BEGIN
   END IF;
 END //
 
--- Helper of the two price procedures: upserts one warehouse's price row, logs a change in sto_old_price and queues a POS command.
+-- Helper of the two price procedures: upserts one warehouse's price row, logs a change of an existing row's sale price, purchase
+-- price or cost in sto_old_price (creating the row logs none) and queues a POS command.
 -- A negative purchase price (the editor's "-1" placeholder) counts as none. The cost is set from the purchase price when the row
 -- has none yet, or always when p_sync_cost is set.
 CREATE PROCEDURE pro_product_save_price_one(p_wh INT, p_code NVARCHAR(200), p_in DECIMAL(18,4), p_sale DECIMAL(18,4), p_min DECIMAL(18,4),
@@ -52,7 +53,7 @@ BEGIN
       w.user_id = p_user, w.local = p_local
     WHERE w.warehouse_id = p_wh AND w.product_code = p_code;
   END IF;
-  IF n = 0 OR NOT (o_sale <=> p_sale) OR NOT (o_in <=> p_in) OR NOT (o_cost <=> n_cost) THEN
+  IF n > 0 AND (NOT (o_sale <=> p_sale) OR NOT (o_in <=> p_in) OR NOT (o_cost <=> n_cost)) THEN
     INSERT INTO sto_old_price(warehouse_id, group_num, old_price, new_price, old_in_price, new_in_price, old_cost, new_cost, user_id, local)
     VALUES (p_wh, p_code, o_sale, p_sale, o_in, p_in, o_cost, n_cost, p_user, p_local);
   END IF;

@@ -372,15 +372,24 @@ namespace Sto_Product.Tests
         public void M12_Cost_box_button_shows_price_history()
         {
             string code = "M12" + Key();
-            int id = MakeProduct(code, "121" + Key());
-            App.Query("INSERT INTO sto_old_price(date,warehouse_id,group_num,old_price,new_price,old_in_price,new_in_price,user_id) VALUES('2024-02-03',1,@p0,20,25,8,9,1)", code);
+            Add(m =>   // a new product's price row logs nothing; the change of its 成本价 is its history
+            {
+                G<TextEdit>(m, "tbeProductName").Text = "M12 商品";
+                m.bteCategory._choosed_id = 1;
+                G<TextEdit>(m, "tbeProductCode").Text = code;
+                TypeBarcode(m, "12" + Key());
+                G<ButtonEdit>(m, "bteSuppliers").EditValue = 8m;
+                Save(m);
+            });
+            int id = I(App.Scalar("SELECT id FROM pro_product WHERE code=@p0", code));
+            Edit(id, m => { G<ButtonEdit>(m, "bteSuppliers").EditValue = 9m; Save(m); });
             Edit(id, m =>
             {
                 Ui.Expect<FPriceHistory>(h =>
                 {
                     var v = G<GridView>(h, "gvHistory");
                     Assert.Equal(1, v.RowCount);
-                    Assert.Equal(new object[] { "總倉", 9m, 25m }, new[] { v.GetRowCellValue(0, "warehouse_name"), D(v.GetRowCellValue(0, "new_in_price")), D(v.GetRowCellValue(0, "new_price")) });
+                    Assert.Equal(new object[] { "總倉", 8m, 9m }, new[] { v.GetRowCellValue(0, "warehouse_name"), D(v.GetRowCellValue(0, "old_in_price")), D(v.GetRowCellValue(0, "new_in_price")) });
                     h.Close();
                 });
                 var cost = G<ButtonEdit>(m, "bteSuppliers");

@@ -91,10 +91,10 @@ namespace Sto_Product.Tests
             Ui.Get<SimpleButton>(m, "btnUpdate").PerformClick();
         }
 
-        /// <summary>新增 → Manage → 保存; returns the new product's id.</summary>
-        static int AddThroughManage(PMain f, string code, string name, string barcode)
+        /// <summary>新增 → Manage (with 成本价 cost, when given) → 保存; returns the new product's id.</summary>
+        static int AddThroughManage(PMain f, string code, string name, string barcode, decimal? cost = null)
         {
-            Ui.Expect<Manage>(m => FillManageAndSave(m, name, 2, code, barcode));
+            Ui.Expect<Manage>(m => { if (cost != null) Ui.Get<ButtonEdit>(m, "bteSuppliers").EditValue = cost; FillManageAndSave(m, name, 2, code, barcode); });
             Press(f, "btnInAdd");
             return Convert.ToInt32(App.Scalar("SELECT id FROM pro_product WHERE code = @p0", code));
         }
@@ -205,11 +205,13 @@ namespace Sto_Product.Tests
         [Fact]
         public void P4_Delete_refuses_a_product_with_moves_and_marks_a_free_one_deleted()
         {
-            int used = Product("P4U" + U, "P4 已異動"), free = Product("P4F" + U, "P4 可刪除");
+            int used = Product("P4U" + U, "P4 已異動");
             Move("P4U" + U, 1, 5, 0);
             var f = Open();
             try
             {
+                int free = AddThroughManage(f, "P4F" + U, "P4 可刪除", null, 8m);   // its new price row logs no price change
+
                 FocusId(f, used);
                 Press(f, "btnInDel");
                 Assert.Contains(Ui.Messages, s => s.Contains("確定要刪除？"));
@@ -428,19 +430,27 @@ namespace Sto_Product.Tests
         public void P12_PriceLog_lists_price_changes()
         {
             string code = "P12" + U;
-            Product(code, "P12 調價");
-            App.Query("INSERT INTO sto_old_price(warehouse_id, group_num, old_price, new_price, user_id) VALUES(1, @p0, 10, 12, 1)", code);
             var f = Open();
             try
             {
-                string row = null;
+                // added through Manage with 成本价 8, then 修改 to 9: one change, listed, and it keeps 刪除 from the product
+                int id = AddThroughManage(f, code, "P12 調價", "P12BC" + U, 8m);
+                FocusId(f, id);
+                Ui.Expect<Manage>(m => { Ui.Get<ButtonEdit>(m, "bteSuppliers").EditValue = 9m; Ui.Get<SimpleButton>(m, "btnUpdate").PerformClick(); });
+                Press(f, "btnInEdit");
+                var rows = new List<string>();
                 Ui.Expect<FPriceLogList>(l =>
                 {
-                    var v = Ui.Get<GridView>(l, "gridView1"); int i = RowOf(v, code);
-                    row = v.GetRowCellValue(i, "name") + "/" + v.GetRowCellValue(i, "warehouse_name") + "/" + N(v.GetRowCellValue(i, "old_price")) + ">" + N(v.GetRowCellValue(i, "new_price"));
+                    var v = Ui.Get<GridView>(l, "gridView1");
+                    foreach (int i in Enumerable.Range(0, v.RowCount).Where(i => Convert.ToString(v.GetRowCellValue(i, "group_num")) == code))
+                        rows.Add($"{v.GetRowCellValue(i, "name")}/{v.GetRowCellValue(i, "warehouse_name")}/{v.GetRowCellValue(i, "old_in_price"):0.##}>{v.GetRowCellValue(i, "new_in_price"):0.##}");
                 });
                 Press(f, "btnPriceChangeHistory");
-                Assert.Equal("P12 調價/總倉/10>12", row);
+                Assert.Equal(new[] { "P12 調價/總倉/8>9" }, rows);
+                FocusId(f, id);
+                Press(f, "btnInDel");
+                Assert.Contains(Ui.Messages, s => s.Contains("調價明細有使用中，無法刪除。"));
+                Assert.Equal(0, Convert.ToInt32(App.Scalar("SELECT is_mark FROM pro_product WHERE id = @p0", id)));
             }
             finally { Close(f); }
         }
@@ -602,19 +612,16 @@ namespace Sto_Product.Tests
         [Fact]
         public void Delete_refusals_name_the_log_that_uses_the_product_and_No_keeps_it()
         {
-            int chg = Product("DC" + U, "換貨用"), old = Product("DO" + U, "調價用"), keep = Product("DK" + U, "不刪");
+            int chg = Product("DC" + U, "換貨用"), keep = Product("DK" + U, "不刪");
             App.Query("INSERT INTO sto_change_products(group_num, new_group_num, qty) VALUES(@p0, @p1, 1)", "DC" + U, "DK" + U);
-            App.Query("INSERT INTO sto_old_price(warehouse_id, group_num, old_price, new_price) VALUES(1, @p0, 1, 2)", "DO" + U);
             var f = Open();
             try
             {
                 FocusId(f, chg); Press(f, "btnInDel");
                 Assert.Contains(Ui.Messages, s => s.Contains("換貨明細有使用中，無法刪除。"));
-                FocusId(f, old); Press(f, "btnInDel");
-                Assert.Contains(Ui.Messages, s => s.Contains("調價明細有使用中，無法刪除。"));
                 Ui.Answer = DialogResult.No;
                 FocusId(f, keep); Press(f, "btnInDel");
-                Assert.Equal(0, Convert.ToInt32(App.Scalar("SELECT SUM(is_mark) FROM pro_product WHERE code IN (@p0, @p1, @p2)", "DC" + U, "DO" + U, "DK" + U)));
+                Assert.Equal(0, Convert.ToInt32(App.Scalar("SELECT SUM(is_mark) FROM pro_product WHERE code IN (@p0, @p1)", "DC" + U, "DK" + U)));
                 Assert.Contains(keep, Ids(f));
             }
             finally { Close(f); }
