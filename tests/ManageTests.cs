@@ -324,12 +324,12 @@ namespace Sto_Product.Tests
             Edit(id, m =>
             {   // a choice from the dropdown, then the message loop goes on with a key; then a second dropdown of the form
                 Ui.Pick(G<_btnEdit>(m, "bteUnit"), 2);
-                Ui.Key(G<TextEdit>(m, "tbeProductName"), Keys.End);
+                Ui.Key(Keys.End);
             }, m =>
             {
                 Ui.Pick(m.bteCategory, 2);
                 Assert.Equal("飲料", m.bteCategory.Text);
-                Ui.Key(G<TextEdit>(m, "tbeProductName"), Keys.End);
+                Ui.Key(Keys.End);
             }, m =>
             {
                 var unit = G<_btnEdit>(m, "bteUnit");

@@ -125,8 +125,13 @@ namespace Sto_Product.Tests
                 Press(f, "btnReLoad");
                 Assert.Contains(a2, Ids(f)); Assert.DoesNotContain(b, Ids(f));
 
-                // the warehouse box, chosen from its dropdown and followed by a key: after 重新整理 the stock is that warehouse's
-                Ui.Run(() => { Ui.Pick((LookUpEdit)Ui.Get<BarEditItem>(f, "lueWarehouse").Editor, 2); Ui.Key(Ui.Get<GridControl>(f, "gridControl1"), Keys.Down); });
+                // the warehouse box, chosen from its dropdown: the next key goes to the form again (F2 edits the focused product),
+                // and after 重新整理 the stock is that warehouse's
+                FocusId(f, a);
+                int edited = 0;
+                Ui.Expect<Manage>(m => edited = m.i_ID);
+                Ui.Run(() => { Ui.Pick((LookUpEdit)Ui.Get<BarEditItem>(f, "lueWarehouse").Editor, 2); Ui.Key(Keys.F2); });
+                Assert.Equal(a, edited);
                 Press(f, "btnReLoad");
                 Assert.Equal(3m, D(Cell(f, a, "wh_qty")));
             }
@@ -629,18 +634,31 @@ namespace Sto_Product.Tests
 
         [Fact]
         public void Stock_is_as_of_the_date_box()
-        {
+        {   // the date is picked in the box's calendar: ▶ to next month, then its first Saturday; stock counts moves up to that day's end
+            var next = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1).AddMonths(1);
+            var sat = next.AddDays(((int)DayOfWeek.Saturday - (int)next.DayOfWeek + 7) % 7);
             string code = "AS" + U;
             int id = Product(code, "日期庫存");
-            Move(code, 1, 7, 0, null, "2024-01-10"); Move(code, 1, 5, 0, null, "2024-01-20");
+            Move(code, 1, 7, 0, null, DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd"));
+            Move(code, 1, 5, 0, null, sat.ToString("yyyy-MM-dd 18:00")); Move(code, 1, 4, 0, null, sat.AddDays(1).ToString("yyyy-MM-dd"));
             var f = Open();
             try
             {
-                Assert.Equal(12m, D(Cell(f, id, "wh_qty")));
-                Ui.Run(() => Ui.Get<BarEditItem>(f, "btnModifyDate").EditValue = new DateTime(2024, 1, 15, 9, 0, 0));
-                Press(f, "btnReLoad");
                 Assert.Equal(7m, D(Cell(f, id, "wh_qty")));
-                Assert.Equal(7m, D(Cell(f, id, "in_qty")));
+                var box = (DateEdit)Ui.Get<BarEditItem>(f, "btnModifyDate").Editor;
+                Point At(MonthCalendar c, Func<MonthCalendar.HitTestInfo, bool> hit) =>
+                    Enumerable.Range(0, c.Width * c.Height).Select(i => new Point(i % c.Width, i / c.Width)).First(p => hit(c.HitTest(p)));
+                Ui.Run(() =>
+                {
+                    box.PerformClick(box.Properties.Buttons[0]);
+                    var cal = (MonthCalendar)box.PopupControl;
+                    Ui.Click(cal, At(cal, h => h.HitArea == MonthCalendar.HitArea.NextMonthButton));
+                    Ui.Click(cal, At(cal, h => h.HitArea == MonthCalendar.HitArea.Date && h.Time == sat));
+                });
+                Assert.Equal(sat, Ui.Run(() => ((DateTime)box.EditValue).Date));
+                Press(f, "btnReLoad");
+                Assert.Equal(12m, D(Cell(f, id, "wh_qty")));
+                Assert.Equal(12m, D(Cell(f, id, "in_qty")));
             }
             finally { Close(f); }
         }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Drawing;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
@@ -19,6 +20,7 @@ namespace Sto_Product.Tests
         static readonly List<Expectation> expected = new List<Expectation>();   // dialogs expected and not yet opened
         static readonly HashSet<Form> seen = new HashSet<Form>();
         static Exception failure;   // the first failure inside a handler, thrown by the Ui.Run it happened in
+        static int driving;   // dialogs whose steps have not all run
         public static readonly List<string> Messages = new List<string>();
         public static DialogResult Answer = DialogResult.Yes;
 
@@ -59,6 +61,11 @@ namespace Sto_Product.Tests
                 throw new TimeoutException("UI action did not end; messages: " + string.Join(" | ", Messages));
             }
             if (error == null) marshal.Invoke((MethodInvoker)(() => Application.DoEvents()));
+            for (int i = 0; i < 50 && error == null; i++)   // a dialog that a key queued by f opens comes after f: wait for it a while
+            {
+                lock (expected) if (expected.Count == 0 && driving == 0) break;
+                Thread.Sleep(100);
+            }
             Exception inDialog; var missed = new List<string>();
             lock (expected)
             {
@@ -94,7 +101,7 @@ namespace Sto_Product.Tests
 
         public static void Reset()
         {
-            lock (expected) { expected.Clear(); failure = null; }
+            lock (expected) { expected.Clear(); failure = null; driving = 0; }
             Messages.Clear(); Answer = DialogResult.Yes;
         }
 
@@ -123,7 +130,7 @@ namespace Sto_Product.Tests
                 {
                     int i = expected.FindIndex(x => x.Match(f));
                     if (i < 0) continue;
-                    hit = expected[i]; expected.RemoveAt(i);
+                    hit = expected[i]; expected.RemoveAt(i); driving++;
                 }
                 seen.Add(f);
                 f.BeginInvoke((MethodInvoker)(() => Drive(f, hit.Steps, 0)));
@@ -138,10 +145,11 @@ namespace Sto_Product.Tests
             finally
             {
                 if (next && !f.IsDisposed && f.Visible) f.BeginInvoke((MethodInvoker)(() => Drive(f, steps, i + 1)));
-                else if (!f.IsDisposed && f.Visible)
+                else
                 {
-                    if (!f.Modal) f.Close();
-                    else if (f.DialogResult == DialogResult.None) f.DialogResult = DialogResult.Cancel;
+                    lock (expected) driving--;
+                    if (!f.IsDisposed && f.Visible && !f.Modal) f.Close();
+                    else if (!f.IsDisposed && f.Visible && f.DialogResult == DialogResult.None) f.DialogResult = DialogResult.Cancel;
                 }
             }
         }
@@ -159,15 +167,28 @@ namespace Sto_Product.Tests
 
         static DataRow Row(object o) => o as DataRow ?? (o as DataRowView)?.Row;
 
-        /// <summary>Presses key on c as the keyboard does: its messages go into the UI thread's queue (Mono's X11 driver), and the
-        /// message loop hands them on once the code on the UI thread that called Key has returned.</summary>
-        public static void Key(Control c, Keys key)
+        /// <summary>Presses key as the keyboard does: its messages go to the window that has the focus, into the UI thread's queue
+        /// (Mono's X11 driver), and the message loop hands them on once the code on the UI thread that called Key has returned.</summary>
+        public static void Key(Keys key)
         {
-            var post = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUI").GetMethods(BindingFlags.Static | BindingFlags.NonPublic)
+            var xplat = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUI");
+            var post = xplat.GetMethods(BindingFlags.Static | BindingFlags.NonPublic)
                 .First(m => m.Name == "PostMessage" && m.GetParameters().Length == 4 && m.GetParameters()[0].ParameterType == typeof(IntPtr));
+            var focus = (IntPtr)xplat.GetMethod("GetFocus", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
             var msg = post.GetParameters()[1].ParameterType;
             foreach (int m in new[] { 0x100, 0x101 })   // WM_KEYDOWN, WM_KEYUP
-                post.Invoke(null, new object[] { c.Handle, Enum.ToObject(msg, m), (IntPtr)(int)key, IntPtr.Zero });
+                post.Invoke(null, new object[] { focus, Enum.ToObject(msg, m), (IntPtr)(int)key, IntPtr.Zero });
+        }
+
+        /// <summary>Clicks p of c as the mouse does, which reaches only a point that c's window shows.</summary>
+        public static void Click(Control c, Point p)
+        {
+            var s = c.PointToScreen(p);
+            for (var x = c; x != null; x = x.Parent)
+                if (!x.RectangleToScreen(x.ClientRectangle).Contains(s)) throw new Exception(p + " of " + c.GetType().Name + " is not shown by " + x.GetType().Name);
+            var e = new MouseEventArgs(MouseButtons.Left, 1, p.X, p.Y, 0);
+            Call(c, "OnMouseDown", e);
+            Call(c, "OnMouseUp", e);
         }
 
         static IEnumerable<Form> OpenForms()

@@ -242,13 +242,17 @@ namespace DevExpress.XtraEditors
             var host = new ToolStripControlHost(c) { AutoSize = false, Size = c.Size, Margin = Padding.Empty, Padding = Padding.Empty };
             p.Items.Add(host);
             p.Closed += (s, e) =>
-            {   // closed by the user (click outside, Esc) or by ClosePopup: let go of the keyboard, then dispose it (Mono crashes
-                // finalizing an undisposed one)
+            {   // closed by the user (click outside, Esc) or by ClosePopup: let go of the keyboard, give the focus back to the
+                // editor, then dispose it (Mono crashes finalizing an undisposed one)
                 Release(p);
                 if (popup == p) popup = null;
+                if (IsHandleCreated && Visible) Focus();
                 if (IsHandleCreated) BeginInvoke((Action)p.Dispose); else p.Dispose();
             };
-            if (IsHandleCreated && Visible) { p.Show(this, new Point(0, Height)); c.Focus(); }
+            if (!IsHandleCreated || !Visible) return;
+            p.Show(this, new Point(0, Height));
+            if (host.Size != c.Size) host.Size = c.Size;   // a calendar takes its size from the dropdown's font once shown
+            c.Focus();
         }
         public virtual void ClosePopup()
         {
