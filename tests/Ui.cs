@@ -148,8 +148,11 @@ namespace Sto_Product.Tests
                 else
                 {
                     lock (expected) driving--;
-                    if (!f.IsDisposed && f.Visible && !f.Modal) f.Close();
-                    else if (!f.IsDisposed && f.Visible && f.DialogResult == DialogResult.None) f.DialogResult = DialogResult.Cancel;
+                    if (!f.IsDisposed && f.Visible)
+                    {
+                        if (!f.Modal) f.Close();
+                        else if (f.DialogResult == DialogResult.None) f.DialogResult = DialogResult.Cancel;
+                    }
                 }
             }
         }
