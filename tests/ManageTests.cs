@@ -322,12 +322,15 @@ namespace Sto_Product.Tests
             string code = "M10" + Key();
             int id = MakeProduct(code, "101" + Key());
             Edit(id, m =>
-            {   // a choice from the dropdown, then the message loop goes on with a key; then a second dropdown of the form
+            {   // a choice from the dropdown, then the message loop goes on with a key; then a second dropdown of the form, by keys
                 Ui.Pick(G<_btnEdit>(m, "bteUnit"), 2);
                 Ui.Key(Keys.End);
             }, m =>
             {
-                Ui.Pick(m.bteCategory, 2);
+                m.bteCategory.PerformClick(m.bteCategory.Properties.Buttons.Cast<EditorButton>().First(b => b.Kind == ButtonPredefines.Combo));
+                Ui.Key(Keys.Down); Ui.Key(Keys.Enter);
+            }, m =>
+            {
                 Assert.Equal("飲料", m.bteCategory.Text);
                 Ui.Key(Keys.End);
             }, m =>

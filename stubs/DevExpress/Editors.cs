@@ -238,7 +238,7 @@ namespace DevExpress.XtraEditors
             var pp = PopupProps;
             var c = CreatePopupControl(pp != null && pp.PopupWidth > 0 ? pp.PopupWidth : Width);
             if (c == null) return;
-            var p = popup = new ToolStripDropDown { AutoSize = true, Padding = Padding.Empty };
+            var p = popup = new Drop { AutoSize = true, Padding = Padding.Empty };
             var host = new ToolStripControlHost(c) { AutoSize = false, Size = c.Size, Margin = Padding.Empty, Padding = Padding.Empty };
             p.Items.Add(host);
             p.Closed += (s, e) =>
@@ -265,6 +265,13 @@ namespace DevExpress.XtraEditors
         // keyboard capture, whose Handle the loop reads at the next key or click: a closed dropdown lets go of it.
         static readonly PropertyInfo keyboardActive = typeof(ToolStrip).GetProperty("KeyboardActive", BindingFlags.Instance | BindingFlags.NonPublic);
         static void Release(ToolStripDropDown p) => keyboardActive?.SetValue(p, false, null);
+        /// <summary>A dropdown that leaves PageUp to Down (arrows, Home, End) to the list or calendar it shows: Mono's own would
+        /// take them for moving among its items, which the hosted control then never sees.</summary>
+        sealed class Drop : ToolStripDropDown
+        {
+            protected override bool ProcessDialogKey(Keys keyData) =>
+                (keyData & Keys.KeyCode) >= Keys.PageUp && (keyData & Keys.KeyCode) <= Keys.Down ? false : base.ProcessDialogKey(keyData);
+        }
         /// <summary>The popup's content while it is open (tests can drive it).</summary>
         public Control PopupControl => popup != null && popup.Items.Count > 0 ? ((ToolStripControlHost)popup.Items[0]).Control : null;
     }
@@ -373,7 +380,7 @@ namespace DevExpress.XtraEditors
         }
         protected override Control CreatePopupControl(int width)
         {
-            var lb = new ListBox { IntegralHeight = false, Width = width };
+            var lb = new ListBox { IntegralHeight = false, Width = width, Font = Font };   // its own font, so ItemHeight below is the shown one
             foreach (var o in Properties.Items) lb.Items.Add(o);
             lb.SelectedIndex = SelectedIndex;
             lb.Height = Math.Min(Math.Max(lb.Items.Count, 1), 7) * lb.ItemHeight + 6;
