@@ -270,7 +270,7 @@ namespace DevExpress.XtraEditors
         sealed class Drop : ToolStripDropDown
         {
             protected override bool ProcessDialogKey(Keys keyData) =>
-                (keyData & Keys.KeyCode) >= Keys.PageUp && (keyData & Keys.KeyCode) <= Keys.Down ? false : base.ProcessDialogKey(keyData);
+                ((keyData & Keys.KeyCode) < Keys.PageUp || (keyData & Keys.KeyCode) > Keys.Down) && base.ProcessDialogKey(keyData);
         }
         /// <summary>The popup's content while it is open (tests can drive it).</summary>
         public Control PopupControl => popup != null && popup.Items.Count > 0 ? ((ToolStripControlHost)popup.Items[0]).Control : null;
