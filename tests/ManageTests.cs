@@ -327,7 +327,7 @@ namespace Sto_Product.Tests
                 Ui.Key(Keys.End);
             }, m =>
             {
-                m.bteCategory.PerformClick(m.bteCategory.Properties.Buttons.Cast<EditorButton>().First(b => b.Kind == ButtonPredefines.Combo));
+                Ui.Open(m.bteCategory);
                 Ui.Key(Keys.Down); Ui.Key(Keys.Enter);
             }, m =>
             {

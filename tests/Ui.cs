@@ -157,10 +157,13 @@ namespace Sto_Product.Tests
             }
         }
 
+        /// <summary>Opens the lookup's dropdown by its ▼ button.</summary>
+        public static void Open(LookUpEdit e) => e.PerformClick(e.Properties.Buttons.Cast<EditorButton>().First(b => b.Kind == ButtonPredefines.Combo));
+
         /// <summary>Opens the lookup's dropdown and clicks the row whose value is value in its list.</summary>
         public static void Pick(LookUpEdit e, object value)
         {
-            e.PerformClick(e.Properties.Buttons.Cast<EditorButton>().First(b => b.Kind == ButtonPredefines.Combo));
+            Open(e);
             var lv = (ListView)e.PopupControl;
             var want = e.Properties.GetDataSourceRowByKeyValue(value);
             var item = lv.Items.Cast<ListViewItem>().First(i => Row(i.Tag) == Row(want));
