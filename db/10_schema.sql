@@ -124,7 +124,7 @@ CREATE TABLE sys_file_archive (
 CREATE TABLE pro_product_photo (
   id INT AUTO_INCREMENT PRIMARY KEY,
   product_code NVARCHAR(200) NULL, archive_id INT NULL, archive_small_id INT NULL,
-  delete_date DATETIME NULL, delete_user INT NULL, detail NVARCHAR(500) NULL
+  delete_date DATETIME(3) NULL, delete_user INT NULL, detail NVARCHAR(500) NULL   -- SQL Server datetime keeps milliseconds
 );
 
 -- logs

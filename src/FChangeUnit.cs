@@ -651,7 +651,7 @@ namespace Sto_Product
                 // warehouse2_id picks the place whose offline database gets the record.
                 foreach (DataRow dr in ds.Tables[ls_tableName].Rows)
                 {
-                    DBRes.Fill(ds, "Select business_unit from Places where id = " + dr["warehouse2_id"].ToString(), "PlacesOffline", CommandType.Text, false, Conn, tra);
+                    DBRes.Fill(ds, "Select business_unit, conn_str from Places where id = " + dr["warehouse2_id"].ToString(), "PlacesOffline", CommandType.Text, false, Conn, tra);
 
                     foreach (DataRow dr2 in ds.Tables["PlacesOffline"].Rows)
                     {

@@ -246,14 +246,13 @@ namespace Sto_Product {
             // Every remaining row is written back, whether or not it was edited.
             foreach (DataRow row in dsProduct.Tables[dtName].Rows) {
                 cmd.Parameters.Clear();
-                // Rows whose ID is in NULL were added here and have no database row yet, so they
-                // are inserted. All other rows are updated by ID.
-                if (NULL.Contains(row["ID"])) {
+                // Rows added here have no database row yet, so they are inserted; they stay added
+                // (with their new ID) until the dialog closes, so after a rolled-back save they
+                // are inserted again. All other rows are updated by ID.
+                if (row.RowState == DataRowState.Added) {
                     cmd.CommandText = $"INSERT INTO Manu (ManuIdentifier,ManuName) VALUES (@ManuIdentifier,@ManuName); SELECT @@IDENTITY AS InsertKey";
                     cmd.Parameters.Add("@ManuIdentifier", SqlDbType.NVarChar, 200).Value = ConvertAsciiToUnicode(row["ManuIdentifier"].ToString().Trim());
                     cmd.Parameters.Add("@ManuName", SqlDbType.NVarChar, 500).Value = ConvertAsciiToUnicode(row["ManuName"].ToString().Trim());
-                    // Storing the new identity in the row means a later save updates this row
-                    // instead of inserting it a second time.
                     try { row["ID"] = cmd.ExecuteScalar(); } catch (SqlException e) {
                         try { tx.Rollback(); } catch { }
                         SetOrShowErrMsg($"数据库作业时发生错误：{e.Message}"); return false;

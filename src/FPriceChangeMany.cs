@@ -181,6 +181,7 @@ public class FPriceChangeMany : FormPlugin
 		if (!isLoading)
 		{
 			ReloadProducts();
+			bandedGridView1.OptionsBehavior.Editable = isEditable;
 			// Products load before the flag check, so a warehouse whose flag is null or false
 			// still shows its rows but locks the grid and warns the user.
 			if (NULL.Contains(lookUpEdit112.GetColumnValue(q.bw(-1959571802))) || !Convert.ToBoolean(lookUpEdit112.GetColumnValue(q.bw(-1959571802))))

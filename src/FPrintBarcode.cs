@@ -144,7 +144,7 @@ namespace Sto_Product
                 return;
             }
 
-            if (FormPlugin.NULL.Contains(this.lookUpProduct.EditValue))
+            if (FormPlugin.NULL.Contains(this.lookUpProduct.EditValue) || this.cboBarcode.Text.Trim() == string.Empty)
             {
                 FormPlugin.SetOrShowErrMsg(this.cboBarcode.Text.Trim() + q.bw(-1959577510));
                 return;
@@ -166,7 +166,8 @@ namespace Sto_Product
                 row[q.bw(-1959564084)] = this.lookUpProduct.GetColumnValue(q.bw(-1959564084));
                 // The barcode image is regenerated for every row although the text is the same
                 // each time; each row holds its own byte copy.
-                row[q.bw(-1959577375)] = imageToByteArray(this.ShowBarcode(this.cboBarcode.Text.Trim()));
+                using (Image barcode = this.ShowBarcode(this.cboBarcode.Text.Trim()))
+                    row[q.bw(-1959577375)] = imageToByteArray(barcode);
                 ds.Rows.Add(row);
             }
 
@@ -198,7 +199,7 @@ namespace Sto_Product
             _Writer.Options.Height = 20;
             _Writer.Options.Width = 150;
             _Writer.Options.PureBarcode = true;
-            Image Code_bit = _Writer.Write(EncodeData);   // ใช้คำสั่ง Write เพื่อ Encode
+            using (Image Code_bit = _Writer.Write(EncodeData))   // ใช้คำสั่ง Write เพื่อ Encode
             // Copied into a new Bitmap so the caller gets an independent image.
             return new Bitmap(Code_bit);  // ให้ return ของฟังก์ชั่นนี้เป็น Image Type ไป Show ได้เลย
             }

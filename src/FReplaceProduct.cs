@@ -690,7 +690,7 @@ namespace Sto_Product
 
         void StatusShow_Do()
         {
-            const string table = "tb_StandardProduct";
+            const string table = "tb_ChangedProduct";
             SetProcessMsg("准备替换的数据。");
             SqlDataAdapter thisDA = new SqlDataAdapter("sp_ChangeProductName", Conn);
             thisDA.SelectCommand.CommandType = CommandType.StoredProcedure;
@@ -784,8 +784,8 @@ namespace Sto_Product
             if (DefaultSettings.is_OF_DB)
             {
                 SetProcessMsg("推送替换数据到盐城FO。");
-                // Rows come from the table that the procedure output was filled into. That table
-                // is the same one loaded at form load.
+                // Rows come from the table that the procedure output was filled into, apart from
+                // the product list loaded at form load.
                 foreach (DataRow dr in ds.Tables[table].Rows)
                 {
                     DBRes.AddParam(new SqlParameter("@product_id", System.Data.SqlDbType.NVarChar, 200)).Value = dr["product_id"].ToString();

@@ -263,6 +263,7 @@ namespace Sto_Product
             catch (SqlException exc)
             {
                 SetOrShowErrMsg("Ошибка при удалении таблицы из БД - " + exc.Message);
+                cmd.Dispose();
                 return;
             }
 
@@ -488,7 +489,7 @@ namespace Sto_Product
             this.tsmiDelete.Name = "tsmiDelete";
             this.tsmiDelete.Size = new System.Drawing.Size(178, 22);
             this.tsmiDelete.Text = "Удалить петрокарту";
-            this.tsmiDelete.Click += new System.EventHandler(this.EditMenu_Items);
+            this.tsmiDelete.Click += new System.EventHandler(this.simpDel_Click);
             // 
             // FTaviur
             // 

@@ -150,6 +150,7 @@ namespace Sto_Product
 				catch (SqlException ex)
 				{
                     PluginInterface.FormPlugin.SetOrShowErrMsg(q.bw(-1959587153) + ex.Message);
+                    cmd.Dispose();
 					// Returns without setting DialogResult, so the dialog stays open with the
 					// user's input for another try.
 					return;

@@ -29,6 +29,7 @@ namespace Sto_Product
         private List<int> del_inout_id = new List<int>();
         private List<int> del_supplier_id = new List<int>();
         private bool isNew;
+        private bool isWarehouseReadOnly;
         private string old_name = string.Empty;
         private DateTime systemdate;
         private int gs1_photo_id = -1;
@@ -49,8 +50,8 @@ namespace Sto_Product
         public Manage()
         {
             InitializeComponent();
-            // Lets the background worker set pePhoto.Image without DevExpress reporting a
-            // cross-thread call.
+            // DevExpress's cross-thread detection stays off; the background worker sets pePhoto
+            // through Invoke.
             DevExpress.Data.CurrencyDataController.DisableThreadingProblemsDetection = true;
         }
 
@@ -133,7 +134,6 @@ namespace Sto_Product
 
         private void ShownEvent(object sender, EventArgs e)
         {
-            bool isWarehouseReadOnly = false;
             // The base data loads behind the loading screen. Its result decides whether the
             // warehouse choice is locked.
             FormPlugin.ShowLoading(delegate
@@ -338,8 +338,8 @@ namespace Sto_Product
         private void RefreshPhotoData()
         {
             // A saved product lists its photos that are not deleted. A new one lists photos with
-            // no code that this user deleted after this session started, which finds the rows
-            // added in this session.
+            // no code that this user marked after this session started, which finds the rows
+            // added in this session (a photo deleted here is marked with the session start).
             if (this.i_ID > -1)
             {
                 FormPlugin.DBRes.AddParam(new SqlParameter("@id", SqlDbType.Int)).Value = this.i_ID;
@@ -352,7 +352,7 @@ namespace Sto_Product
                 FormPlugin.DBRes.AddParam(new SqlParameter("@date", SqlDbType.DateTime)).Value = this.systemdate;
                 FormPlugin.DBRes.AddParam(new SqlParameter("@user_id", SqlDbType.Int)).Value = FormPlugin.UserID;
             }
-            FormPlugin.DBRes.Fill(ds, "SELECT * FROM vi_pro_product_photo WHERE product_id=@id AND ((delete_date IS NULL AND delete_user IS NULL) OR (delete_date>@date AND delete_user = @user_id))", dt_photo);
+            FormPlugin.DBRes.Fill(ds, "SELECT * FROM vi_pro_product_photo WHERE (product_id=@id OR (product_id IS NULL AND @id IS NULL)) AND ((delete_date IS NULL AND delete_user IS NULL) OR (delete_date>@date AND delete_user = @user_id))", dt_photo);
 
             if (ds.Tables[dt_photo].Rows.Count > 0)
             {
@@ -891,15 +891,16 @@ namespace Sto_Product
             }
 
             // One statement serves both cases. With a null id it inserts and returns the new
-            // identity, which is written back into the row so a second save updates it instead of
-            // inserting again. With an id it updates and returns nothing.
+            // identity, which is written back into the row. With an id it updates and returns
+            // nothing. A row added here stays added until the dialog closes, so after a
+            // rolled-back save it is inserted again.
             cmd.CommandText = "IF @id IS NULL BEGIN INSERT INTO pro_product_barcode(product_code,barcode) VALUES(@product_code,@barcode);SELECT SCOPE_IDENTITY() END ELSE UPDATE pro_product_barcode SET product_code=@product_code,barcode=@barcode WHERE id=@id";
 
             // Rows with a null barcode were already removed, so this filter adds nothing further.
             foreach (DataRow dr in ds.Tables[dt_inout].Select("barcode IS NOT NULL"))
             {
                 cmd.Parameters.Clear();
-                if (!FormPlugin.NULL.Contains(dr["id"]))
+                if (dr.RowState != DataRowState.Added)
                 {
                     cmd.Parameters.Add("@id", SqlDbType.Int).Value = dr["id"];
                 }
@@ -913,7 +914,7 @@ namespace Sto_Product
 
                 try
                 {
-                    if (FormPlugin.NULL.Contains(dr["id"]))
+                    if (dr.RowState == DataRowState.Added)
                     {
                         dr["id"] = cmd.ExecuteScalar();
                     }
@@ -1064,6 +1065,33 @@ namespace Sto_Product
         {
             SqlCommand cmd = new SqlCommand(string.Empty, base.Conn);
             cmd.Transaction = sqltran;
+
+            // A new product's photos have no code and no row in the notes table yet: the ones
+            // this session added (see RefreshPhotoData) get the code and lose their tag.
+            if (isNew)
+            {
+                cmd.CommandText = "UPDATE pro_product_photo SET product_code=@product_code,delete_date=NULL,delete_user=NULL WHERE product_code IS NULL AND delete_date>@date AND delete_user=@user_id";
+                cmd.Parameters.Add("@product_code", SqlDbType.NVarChar, 200).Value = productCode;
+                cmd.Parameters.Add("@date", SqlDbType.DateTime).Value = this.systemdate;
+                cmd.Parameters.Add("@user_id", SqlDbType.Int).Value = FormPlugin.UserID;
+                try
+                {
+                    cmd.ExecuteNonQuery();
+                }
+                catch (SqlException ex)
+                {
+                    try
+                    {
+                        sqltran.Rollback();
+                    }
+                    catch
+                    { }
+
+                    i_ID = -1;
+                    FormPlugin.SetOrShowErrMsg("保存照片失败：" + ex.Message);
+                    return false;
+                }
+            }
 
             cmd.CommandText = "UPDATE pro_product_photo SET product_code=@product_code,detail=@detail WHERE id=@id";
 
@@ -1381,8 +1409,9 @@ namespace Sto_Product
 
         private void cbeIsSamePriceCheck_CheckedChanged(object sender, EventArgs e)
         {
-            // Same price for all warehouses locks the warehouse choice.
-            this.bteWarehouse.Properties.ReadOnly = cbeIsSamePriceCheck.Checked;
+            // Same price for all warehouses locks the warehouse choice; a lock from the base
+            // data stays.
+            this.bteWarehouse.Properties.ReadOnly = cbeIsSamePriceCheck.Checked || isWarehouseReadOnly;
         }
 
         #endregion
@@ -1481,9 +1510,8 @@ namespace Sto_Product
                 
                 try
                 {
-                    // The extension is compared exactly as returned. Only these four lowercase
-                    // forms write a file.
-                    switch (extension)
+                    // The extension is compared in lower case, so ".JPG" writes a JPEG too.
+                    switch (extension.ToLower())
                     {
                         case ".jpg":
                             ImagSmall.Save(new_filename, ImageFormat.Jpeg);
@@ -1504,6 +1532,10 @@ namespace Sto_Product
                     FormPlugin.SetOrShowErrMsg("压缩图片保存失败：" + ex.Message);                    
                     return;
                 }
+                finally
+                {
+                    ImagSmall.Dispose();
+                }
             
                 FUploadFileProcess fufp2 = new FUploadFileProcess();
                 fufp2.Conn = this.Conn;
@@ -1516,6 +1548,7 @@ namespace Sto_Product
                 fufp2.Dispose();
             }
             
+            img.Dispose();
             FUploadFileProcess fufp = new FUploadFileProcess();
             fufp.Conn = this.Conn;
             fufp.file_name = filename;
@@ -1536,9 +1569,9 @@ namespace Sto_Product
 
             // This insert runs on the connection directly, not inside the save transaction, so the
             // photo row exists even if the product is never saved. For a product not yet saved,
-            // the code is null and the row is tagged with this session's date and user in the
+            // the code is null and the row is tagged with the upload time and this user in the
             // delete columns. RefreshPhotoData uses those columns to find the photos of a new
-            // product.
+            // product, and PhotoInOutSave gives them the code.
             SqlCommand cmd = new SqlCommand("INSERT INTO pro_product_photo(product_code,archive_id,archive_small_id,delete_date,delete_user) VALUES(@product_code,@archive_id,@archive_small_id,@date,@user_id)", base.Conn);
             
             if (i_ID > -1)
@@ -1568,7 +1601,7 @@ namespace Sto_Product
                 cmd.Parameters.Add("@archive_small_id", SqlDbType.Int).Value = DBNull.Value;
             }
 
-            cmd.Parameters.Add("@date", SqlDbType.DateTime).Value = i_ID > -1 ? (object)DBNull.Value : this.systemdate;
+            cmd.Parameters.Add("@date", SqlDbType.DateTime).Value = i_ID > -1 ? (object)DBNull.Value : DateTime.Now;
             cmd.Parameters.Add("@user_id", SqlDbType.Int).Value = i_ID > -1 ? (object)DBNull.Value : FormPlugin.UserID;
             try
             {
@@ -1866,67 +1899,79 @@ namespace Sto_Product
         #region BackgroundWorkerDoWork
 
         /// <summary>
-        /// Runs on the worker thread but reads and writes pePhoto directly. The constructor turns
-        /// off DevExpress's cross-thread detection, so this does not raise errors at run time.
+        /// Runs on the worker thread. pePhoto and the photo table belong to the UI thread, so
+        /// they are read and set there through Invoke; only the download runs here.
         /// </summary>
         private void BackgroundWorkerDoWork(object sender, DoWorkEventArgs e)
         {
-            // The old image is disposed before it is replaced so its GDI+ handle is released.
-            if (pePhoto.Image != null)
-            {
-                pePhoto.Image.Dispose();
-            }
-
-            pePhoto.Image = null;
-
-            if (ds.Tables[dt_photo].Rows.Count == 0)
-            {
-                this.pePhoto.Properties.NullText = "没有照片";
-                return;
-            }
-
             string filename = string.Empty;
-            try
+            this.Invoke((MethodInvoker)delegate
             {
-                // An id not present in the list, such as -1 or an id not yet reloaded, makes the
-                // index throw. The catch then leaves the preview empty.
-                filename = ds.Tables[dt_photo].Select("id=" + gs1_photo_id.ToString())[0]["filename"].ToString();
-            }
-            catch
+                // The old image is disposed before it is replaced so its GDI+ handle is released.
+                if (pePhoto.Image != null)
+                {
+                    pePhoto.Image.Dispose();
+                }
+
+                pePhoto.Image = null;
+
+                if (ds.Tables[dt_photo].Rows.Count == 0)
+                {
+                    this.pePhoto.Properties.NullText = "没有照片";
+                    return;
+                }
+
+                try
+                {
+                    // An id not present in the list, such as -1 or an id not yet reloaded, makes the
+                    // index throw. The catch then leaves the preview empty.
+                    filename = ds.Tables[dt_photo].Select("id=" + gs1_photo_id.ToString())[0]["filename"].ToString();
+                }
+                catch
+                {
+                    return;
+                }
+
+                string ext = Path.GetExtension(filename).ToLower();
+
+                // Only JPEG and PNG are previewed. BMP files can be uploaded but show a message here
+                // instead.
+                if (ext != ".jpg" && ext != ".jpeg" && ext != ".png")
+                {
+                    this.pePhoto.Properties.NullText = "该文件格式不能预览";
+                    filename = string.Empty;
+                    return;
+                }
+
+                this.pePhoto.Properties.NullText = "正在下载照片……";
+            });
+            if (filename == string.Empty)
             {
                 return;
             }
-
-            string ext = Path.GetExtension(filename).ToLower();
-
-            // Only JPEG and PNG are previewed. BMP files can be uploaded but show a message here
-            // instead.
-            if (ext != ".jpg" && ext != ".jpeg" && ext != ".png")
-            {
-                this.pePhoto.Properties.NullText = "该文件格式不能预览";
-                return;
-            }
-
-            this.pePhoto.Properties.NullText = "正在下载照片……";
 
             // The download URL is the archive URL, then the folder, then "?filename=" with the
             // stored file name.
-            System.Net.WebRequest wr = System.Net.WebRequest.Create(FormPlugin.DefaultSettings.FileArchive_DownloadURL + FormPlugin.DefaultSettings.FileArchive_Folder + "?filename=" + filename);
+            System.Net.WebRequest wr = System.Net.WebRequest.Create(FormPlugin.DefaultSettings.FileArchive_DownloadURL + FormPlugin.DefaultSettings.FileArchive_Folder + "?filename=" + Uri.EscapeDataString(filename));
             try
             {
                 using (System.Net.WebResponse wrp = wr.GetResponse())
                 {
                     using (System.IO.Stream strm = wrp.GetResponseStream())
                     {
-                        // The image is created while the response stream is still open.
-                        pePhoto.Image = Image.FromStream(strm);
+                        // GDI+ reads the image's stream for as long as the image lives, so the
+                        // image gets a copy of the response that is never closed under it.
+                        MemoryStream ms = new MemoryStream();
+                        strm.CopyTo(ms);
+                        Image image = Image.FromStream(ms);
+                        this.Invoke((MethodInvoker)delegate { pePhoto.Image = image; });
                     }
                 }
 
             }
             catch (System.Net.WebException ex)
             {
-                this.pePhoto.Properties.NullText = "照片下载失败：" + ex.Message;
+                this.Invoke((MethodInvoker)delegate { this.pePhoto.Properties.NullText = "照片下载失败：" + ex.Message; });
             }
         }
 

@@ -536,17 +536,20 @@ namespace Sto_Product
             {
                 cmd.ExecuteNonQuery();
             }
-            catch (System.Data.SqlClient.SqlException ex)
+            catch (Exception ex)
             {
                 try
                 {
                     st.Rollback();
                 }
                 catch { }
+                st.Dispose();
+                cmd.Dispose();
                 SetOrShowErrMsg("請回報：" + ex.Message);
                 return;
             }
             st.Commit();
+            st.Dispose();
             cmd.Dispose();
             if (treeList1.FocusedNode != null && !NULL.Contains(treeList1.FocusedNode["id"]))
                 DataSource(treeList1.FocusedNode["id"]);
@@ -708,6 +711,7 @@ namespace Sto_Product
             catch (Exception ex)
             {
                 SetOrShowErrMsg("執行失敗：" + ex.Message);
+                cmd.Dispose();
                 return;
             }
             cmd.Dispose();

@@ -94,6 +94,11 @@ namespace Sto_Product.Tests
                 Assert.Equal("Biztosan folytatja ?", Last);
                 Assert.Equal(DialogResult.None, d.DialogResult);
                 Ui.Answer = DialogResult.Yes;
+                FormPlugin.DefaultSettings.is_OF_DB = true;   // the offline sync's insert is refused: all is rolled back
+                try { ok.PerformClick(); } finally { FormPlugin.DefaultSettings.is_OF_DB = false; }
+                Assert.StartsWith("Hiba:", Last);
+                Assert.True(FormPlugin.DBRes.Fill(new DataSet(), "SELECT 1", "t"));   // no transaction left open on the connection
+                Assert.Equal(DialogResult.None, d.DialogResult);
                 Ui.Get<SimpleButton>(d, "btnCancel").PerformClick();
             });
             Assert.False(f.IsDBChanged);
@@ -114,10 +119,13 @@ namespace Sto_Product.Tests
         [Fact]
         public void R1_ReplaceProduct_moves_the_count_to_the_new_product_and_logs_it()
         {
-            string a = NewCode(), b = NewCode();
-            Product(a, 1, 10m, 6m); Product(b, 1, 0m, null);
+            string a = NewCode(), b = NewCode(), other = NewCode();
+            Product(a, 1, 10m, 6m); Product(b, 1, 0m, null); Product(other, 1, 0m, null);
+            App.Query("INSERT INTO tb_XBox001Trace(box_code, product_id) VALUES (@p0, @p1)", "BO" + a, other);
             int oper = 0;
-            var f = Show(() => { var r = new FReplaceProduct { Conn = FormPlugin.DBRes.conn, warehouse_id = 1 }; r.lueProductName1.EditValue = a; return r; }, d =>
+            FormPlugin.DefaultSettings.is_OF_DB = true;   // only the replaced products' boxes are marked for the sync
+            FReplaceProduct f;
+            try { f = Show(() => { var r = new FReplaceProduct { Conn = FormPlugin.DBRes.conn, warehouse_id = 1 }; r.lueProductName1.EditValue = a; return r; }, d =>
             {
                 Assert.Equal(a, Convert.ToString(d.lueGroupNum1.EditValue));        // the preset old product fills its pair
                 Assert.Equal("品" + a, d.lueProductName1.Text);
@@ -126,8 +134,10 @@ namespace Sto_Product.Tests
                 Ui.Get<CalcEdit>(d, "calcEdit1").Value = 4m;
                 oper = PickOperator(d, a);
                 Ui.Get<SimpleButton>(d, "btnOK").PerformClick();
-            });
+            }); }
+            finally { FormPlugin.DefaultSettings.is_OF_DB = false; }
             Assert.Equal(DialogResult.OK, f.DialogResult);
+            Assert.Equal(DBNull.Value, App.Scalar("SELECT sync_status FROM tb_XBox001Trace WHERE box_code = @p0", "BO" + a));
             Assert.True(f.IsDBChanged);
             Assert.Equal("产品容器替换成功", Last);
             var log = App.Query("SELECT new_group_num, qty, oper_by_id, user_id, warehouse_id FROM sto_change_products WHERE group_num = @p0", a);
@@ -213,18 +223,17 @@ namespace Sto_Product.Tests
             Assert.Equal(DialogResult.OK, f.DialogResult);
             Assert.Equal(root, f.iChoosed_ID);
 
-            // double click chooses; delete asks first and removes the row after Yes
+            // double click chooses; delete (button or context menu) asks first and removes the row after Yes
             f = Show(() => make(-1), d =>
             {
                 var tree = Ui.Get<TreeList>(d, "tlTaviur");
                 tree.FocusedNode = Node(d, gone);
-                var del = Ui.Get<SimpleButton>(d, "simpAccept");
                 Ui.Answer = DialogResult.No;
-                del.PerformClick();
+                Ui.Get<SimpleButton>(d, "simpAccept").PerformClick();
                 Assert.Equal("Вы действительно хотите удалить данные?", Last);
                 Assert.NotNull(Node(d, gone));
                 Ui.Answer = DialogResult.Yes;
-                del.PerformClick();
+                Ui.Get<ToolStripMenuItem>(d, "tsmiDelete").PerformClick();
                 Assert.Null(Node(d, gone));
                 Assert.True(d.IsDBChanged);
                 tree.FocusedNode = Node(d, kid);

@@ -244,6 +244,28 @@ namespace Sto_Product.Tests
                 Assert.Equal(1, G<GridView>(m, "gvPhoto").RowCount);
                 Click(m, "btnCancel");
             });
+
+            // a new product lists the photos added before its first save, and the save gives them its code
+            string code2 = "M6N" + Key();
+            Add(m =>
+            {
+                var lb = G<Control>(m, "lb");
+                G<TextEdit>(m, "tbeProductName").Text = "M6 新商品";
+                Ui.Pick(m.bteCategory, 1);
+                G<TextEdit>(m, "tbeProductCode").Text = code2;
+                TypeBarcode(m, "62" + Key());
+                G<ButtonEdit>(m, "bteSuppliers").EditValue = 7m;
+                AnswerFileDialog(small);
+                Click(m, "btnInsertPhoto");
+                Assert.Equal("1/1", lb.Text);
+                AnswerFileDialog(Png(dir, "other.png", 100, 80));
+                Click(m, "btnInsertPhoto");
+                Assert.Equal("2/2", lb.Text);
+                Click(m, "btnDeletePhoto");   // the second leaves the list and is not saved with the product
+                Assert.Equal("1/1", lb.Text);
+                Save(m);
+            });
+            Assert.Equal(new[] { "small.png" }, Column("SELECT a.name FROM pro_product_photo f JOIN sys_file_archive a ON a.id=f.archive_id WHERE f.product_code=@p0 AND f.delete_date IS NULL", code2));
         }
 
         [Fact]
@@ -484,7 +506,7 @@ namespace Sto_Product.Tests
         }
 
         [Fact]
-        public void Save_new_refuses_duplicate_code_and_duplicate_barcode_and_saves_nothing()
+        public void Save_new_refuses_duplicate_code_duplicate_barcode_and_a_refused_supplier_price_and_saves_nothing()
         {
             string taken = "MD" + Key(), takenBarcode = "88" + Key(), code = "MDN" + Key(), fresh = "89" + Key();
             MakeProduct(taken, takenBarcode);
@@ -512,7 +534,18 @@ namespace Sto_Product.Tests
                 Assert.Null(App.Scalar("SELECT id FROM pro_product WHERE code=@p0", code));
                 Assert.Null(App.Scalar("SELECT id FROM pro_product_warehouse WHERE product_code=@p0", code));
 
-                Cell(v, "barcode", fresh);   // corrected: saved, once
+                Cell(v, "barcode", fresh);   // corrected, but a supplier price the database refuses rolls back the inserted barcode too
+                Tab(m, 3);
+                Click(m, "btnInsert2");
+                var sv = G<GridView>(m, "gvSupplierPrice");
+                Cell(sv, "comp_preson", "乙供应商");
+                Cell(sv, "price", 1000000000000000m);
+                Ui.Messages.Clear();
+                Click(m, "btnUpdate");
+                Assert.StartsWith("保存供应商价格失败", Ui.Messages.Single());
+                Assert.Null(App.Scalar("SELECT id FROM pro_product_barcode WHERE barcode=@p0", fresh));
+
+                Cell(sv, "price", 9m);   // corrected: saved, once, with its barcode
                 Save(m);
             });
             Assert.Equal(1, I(App.Scalar("SELECT COUNT(*) FROM pro_product WHERE code=@p0", code)));
