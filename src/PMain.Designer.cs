@@ -49,18 +49,18 @@ namespace Sto_Product
             gridView1.RowCellStyle += new DevExpress.XtraGrid.Views.Grid.RowCellStyleEventHandler(gridView1_RowCellStyle);
 
         }
-        string gridView1_RowCellStyle(GridView g)
+        string GetSelectedCellsText(GridView g)
         {
-            string gv = "\t";
-            string sv = "\r\n";
+            string cellSeparator = "\t";
+            string rowSeparator = "\r\n";
             string result = string.Empty;
             for (int i = 0; i < g.SelectedRowsCount; i++)
             {
                 int RowHandle = g.GetSelectedRows()[i];
                 string r_result = string.Empty;
                 foreach (GridColumn col in g.GetSelectedCells(RowHandle))
-                    r_result += (r_result != string.Empty ? gv : string.Empty) + g.GetRowCellDisplayText(RowHandle, col);
-                result += (result != string.Empty ? sv : string.Empty) + r_result;
+                    r_result += (r_result != string.Empty ? cellSeparator : string.Empty) + g.GetRowCellDisplayText(RowHandle, col);
+                result += (result != string.Empty ? rowSeparator : string.Empty) + r_result;
             }
             return result;
         }
@@ -95,11 +95,11 @@ namespace Sto_Product
             treeList1.DataSource = ds.Tables[tree_tb_name];
             treeList1.ExpandAll();
         }
-        void TreeListString(DevExpress.XtraTreeList.Nodes.TreeListNode _r)
+        void AddChildNodeIds(DevExpress.XtraTreeList.Nodes.TreeListNode parentNode)
         {
-            foreach (DevExpress.XtraTreeList.Nodes.TreeListNode node in _r.Nodes)
+            foreach (DevExpress.XtraTreeList.Nodes.TreeListNode node in parentNode.Nodes)
             {
-                TreeListString(node);
+                AddChildNodeIds(node);
                 w_ids.Add(Convert.ToInt32(node["id"]));
             }
         }
@@ -119,10 +119,10 @@ namespace Sto_Product
                     _FocusedNode = treeList1.FindNodeByKeyID(_id);
                 w_ids.Add(Convert.ToInt32(_FocusedNode["id"]));
                 //取得所有子節點
-                TreeListString(_FocusedNode);
+                AddChildNodeIds(_FocusedNode);
 
-                foreach (int _id2 in w_ids)
-                    tw_id += "," + _id2.ToString();
+                foreach (int placeId in w_ids)
+                    tw_id += "," + placeId.ToString();
                 if (tw_id != string.Empty)
                     tw_id = tw_id.Substring(1);
             }
@@ -186,8 +186,7 @@ namespace Sto_Product
             /*預設日期*/
             btnModifyDate.EditValue = DateTime.Now;
 
-            System.Data.SqlClient.SqlParameter sp = DBRes.AddParam(new System.Data.SqlClient.SqlParameter("@user_id", System.Data.SqlDbType.Int));
-            sp.Value = UserID;
+            DBRes.AddParam(new System.Data.SqlClient.SqlParameter("@user_id", System.Data.SqlDbType.Int)).Value = UserID;
             DBRes.Fill(ds, "ooo_pkg_001_query_active_warehouse", "ds_005");
             riLueWarehouse.DataSource = ds.Tables["ds_005"];
             //若有DefaultSettings 顯示為DefaultSettings倉庫，無則顯示第一倉
@@ -274,7 +273,7 @@ namespace Sto_Product
             s.Dispose();
         }
 
-        private void miSetForStoPlaces_Click(object sender, EventArgs e)
+        private void miProductMoves_Click(object sender, EventArgs e)
         {
             string group_num = string.Empty;
             try
@@ -310,7 +309,7 @@ namespace Sto_Product
                 f.Dispose();
             }
         }
-        private void btnSetForStoPlaces2_Click(object sender, EventArgs e)
+        private void miUldThruHistory_Click(object sender, EventArgs e)
         {
             string group_num = string.Empty;
             try
@@ -330,7 +329,7 @@ namespace Sto_Product
             f.Dispose();
         }
         //單位轉換
-        private void btnSetForStoPlaces3_Click(object sender, EventArgs e)
+        private void miChangeUnit_Click(object sender, EventArgs e)
         {
             int i_id = -1;
             try
@@ -356,7 +355,7 @@ namespace Sto_Product
             }
             f.Dispose();
         }
-        private void btnSetForStoPlaces4_Click(object sender, EventArgs e)
+        private void miReplaceProduct_Click(object sender, EventArgs e)
         {
             string group_num = string.Empty;
             try
@@ -385,7 +384,7 @@ namespace Sto_Product
             f.Dispose();
         }
         //交易歷史
-        private void btnSetForStoPlaces2_Click_1(object sender, EventArgs e)
+        private void miTransactionHistory_Click(object sender, EventArgs e)
         {
             string group_num = string.Empty;
             try
@@ -418,7 +417,7 @@ namespace Sto_Product
             }
         }
 
-        private void gridCount_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
+        private void gridView1_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
         {
             if (e.KeyCode == System.Windows.Forms.Keys.Escape)
             {
@@ -432,7 +431,7 @@ namespace Sto_Product
                 {
                     if (!view.IsEditing)
                     {
-                        System.Windows.Forms.Clipboard.SetDataObject(gridView1_RowCellStyle(view));
+                        System.Windows.Forms.Clipboard.SetDataObject(GetSelectedCellsText(view));
                         e.Handled = true;
                     }
                 }
@@ -624,7 +623,7 @@ namespace Sto_Product
 
         private void btnExport_ItemClick(object sender, ItemClickEventArgs e)
         {
-            ToExcel("商品物品.xls", (object)gridControl1);
+            ToExcel("商品物品.xls", gridControl1);
         }
 
         private void btnSelectType_EditValueChanged(object sender, EventArgs e)
@@ -1219,14 +1218,14 @@ namespace Sto_Product
             this.miProductMoves.Name = "miProductMoves";
             this.miProductMoves.Size = new System.Drawing.Size(307, 22);
             this.miProductMoves.Text = "異動明細";
-            this.miProductMoves.Click += new System.EventHandler(this.miSetForStoPlaces_Click);
+            this.miProductMoves.Click += new System.EventHandler(this.miProductMoves_Click);
             // 
             // miUldThruHistory
             // 
             this.miUldThruHistory.Name = "miUldThruHistory";
             this.miUldThruHistory.Size = new System.Drawing.Size(307, 22);
             this.miUldThruHistory.Text = "出入明細";
-            this.miUldThruHistory.Click += new System.EventHandler(this.btnSetForStoPlaces2_Click);
+            this.miUldThruHistory.Click += new System.EventHandler(this.miUldThruHistory_Click);
             // 
             // toolStripSeparator2
             // 
@@ -1238,14 +1237,14 @@ namespace Sto_Product
             this.miChangeUnit.Name = "miChangeUnit";
             this.miChangeUnit.Size = new System.Drawing.Size(307, 22);
             this.miChangeUnit.Text = "單位轉換";
-            this.miChangeUnit.Click += new System.EventHandler(this.btnSetForStoPlaces3_Click);
+            this.miChangeUnit.Click += new System.EventHandler(this.miChangeUnit_Click);
             // 
             // miReplaceProduct
             // 
             this.miReplaceProduct.Name = "miReplaceProduct";
             this.miReplaceProduct.Size = new System.Drawing.Size(307, 22);
             this.miReplaceProduct.Text = "商品替換";
-            this.miReplaceProduct.Click += new System.EventHandler(this.btnSetForStoPlaces4_Click);
+            this.miReplaceProduct.Click += new System.EventHandler(this.miReplaceProduct_Click);
             // 
             // toolStripSeparator3
             // 
@@ -1257,7 +1256,7 @@ namespace Sto_Product
             this.miTransactionHistory.Name = "miTransactionHistory";
             this.miTransactionHistory.Size = new System.Drawing.Size(307, 22);
             this.miTransactionHistory.Text = "交易歷史";
-            this.miTransactionHistory.Click += new System.EventHandler(this.btnSetForStoPlaces2_Click_1);
+            this.miTransactionHistory.Click += new System.EventHandler(this.miTransactionHistory_Click);
             // 
             // gridControl1
             // 
@@ -1348,7 +1347,7 @@ namespace Sto_Product
             this.gridView1.OptionsView.ShowAutoFilterRow = true;
             this.gridView1.OptionsView.ShowFooter = true;
             this.gridView1.OptionsView.ShowGroupPanel = false;
-            this.gridView1.KeyDown += new System.Windows.Forms.KeyEventHandler(this.gridCount_KeyDown);
+            this.gridView1.KeyDown += new System.Windows.Forms.KeyEventHandler(this.gridView1_KeyDown);
             // 
             // gridBand1
             // 
