@@ -30,12 +30,12 @@ namespace Sto_Product
         private List<int> del_supplier_id = new List<int>();
         private bool isNew;
         private bool isWarehouseReadOnly;
-        private string old_name = string.Empty;
+        private string old_code = string.Empty;
         private DateTime systemdate;
-        private int gs1_photo_id = -1;
+        private int current_photo_id = -1;
         private int notes_max_lenth = 700;
-        private Panel Panel0 = new Panel();
-        private Keys kea;
+        private Panel loadingPanel = new Panel();
+        private Keys lastKeyCode;
         private int download_count;
 
         /// <summary>
@@ -87,19 +87,19 @@ namespace Sto_Product
 
             // A full-size green panel with a centered message covers the form until Shown finishes
             // loading.
-            Panel0.BackColor = Color.LightGreen;
-            Panel0.Left = 0;
-            Panel0.Top = 0;
-            Panel0.Width = this.Width;
-            Panel0.Height = this.Height;
+            loadingPanel.BackColor = Color.LightGreen;
+            loadingPanel.Left = 0;
+            loadingPanel.Top = 0;
+            loadingPanel.Width = this.Width;
+            loadingPanel.Height = this.Height;
 
-            Label La = new Label();
-            La.Text = "正在加载，请稍候……";
-            La.Parent = Panel0;
-            La.Top = (Panel0.Height - La.Height) / 2;
-            La.Left = (Panel0.Width - La.Width) / 2;
-            Panel0.Parent = this;
-            Panel0.BringToFront();
+            Label loadingLabel = new Label();
+            loadingLabel.Text = "正在加载，请稍候……";
+            loadingLabel.Parent = loadingPanel;
+            loadingLabel.Top = (loadingPanel.Height - loadingLabel.Height) / 2;
+            loadingLabel.Left = (loadingPanel.Width - loadingLabel.Width) / 2;
+            loadingPanel.Parent = this;
+            loadingPanel.BringToFront();
 
             btnUpdate.Image = (Image)_static.rm.GetObject("browse_16");
             btnCancel.Image = (Image)_static.rm.GetObject("reupdate_16");
@@ -142,7 +142,7 @@ namespace Sto_Product
             });
             this.bteWarehouse.Properties.ReadOnly = isWarehouseReadOnly;
 
-            ((DevExpress.XtraEditors.Repository.RepositoryItemLookUpEditBase)cbeManufactor.Properties).DataSource = ds.Tables["dt_manufactor"];
+            cbeManufactor.Properties.DataSource = ds.Tables["dt_manufactor"];
 
             if (FormPlugin.com_is_supplier)
             {
@@ -153,7 +153,7 @@ namespace Sto_Product
                 cbeIsSamePriceUsed.Visible = true;
             }
 
-            ((DevExpress.XtraEditors.Repository.RepositoryItemLookUpEditBase)this.bteWarehouse.Properties).DataSource = ds.Tables["dt_warehouse"];
+            this.bteWarehouse.Properties.DataSource = ds.Tables["dt_warehouse"];
             // Chooses the active warehouse if the user can see it, otherwise the first one. With
             // no warehouse at all, every save and edit control is disabled.
             if (ds.Tables["dt_warehouse"].Rows.Count > 0)
@@ -223,7 +223,7 @@ namespace Sto_Product
 
                 tbeProductCode.Text = drProduct["code"].ToString();
                 // Keeps the loaded code for the code-change procedure at save time.
-                this.old_name = tbeProductCode.Text;
+                this.old_code = tbeProductCode.Text;
                 teCost.EditValue = this.cost;
                 teStandardQty.EditValue = drProduct["standard_quantity"];
                 tbeProductDetail.EditValue = drProduct["category_detail"];
@@ -303,8 +303,8 @@ namespace Sto_Product
 
             // Removes the loading overlay added in Load. Setting the field to null prevents it
             // from being used again.
-            Panel0.Dispose();
-            Panel0 = null;
+            loadingPanel.Dispose();
+            loadingPanel = null;
 
             timer1.Start();
         }
@@ -358,17 +358,16 @@ namespace Sto_Product
             {
                 // Keeps the current photo if one is set, otherwise picks the first. The label
                 // shows its 1-based position.
-                if (gs1_photo_id == -1)
+                if (current_photo_id == -1)
                 {
-                    gs1_photo_id = System.Convert.ToInt32(ds.Tables[dt_photo].Rows[0]["id"]);
+                    current_photo_id = System.Convert.ToInt32(ds.Tables[dt_photo].Rows[0]["id"]);
                 }
 
                 for (int i = 0; i < ds.Tables[dt_photo].Rows.Count; i++)
                 {
-                    if (System.Convert.ToInt32(ds.Tables[dt_photo].Rows[i]["id"]) == gs1_photo_id)
+                    if (System.Convert.ToInt32(ds.Tables[dt_photo].Rows[i]["id"]) == current_photo_id)
                     {
-                        int tmp = i + 1;
-                        lb.Text = tmp.ToString() + "/" + ds.Tables[dt_photo].Rows.Count.ToString();
+                        lb.Text = (i + 1).ToString() + "/" + ds.Tables[dt_photo].Rows.Count.ToString();
                         return;
                     }
                 }
@@ -379,7 +378,7 @@ namespace Sto_Product
                 return;
             }
 
-            gs1_photo_id = -1;
+            current_photo_id = -1;
             this.lb.Text = "0/0";
         }
 
@@ -391,7 +390,7 @@ namespace Sto_Product
         {
             FormPlugin.DBRes.AddParam(new SqlParameter("@login_warehouse_id", SqlDbType.Int)).Value = FormPlugin.NULL.Contains(this.bteWarehouse.EditValue) ? DBNull.Value : this.bteWarehouse.EditValue;
             FormPlugin.DBRes.Fill(ds, "SELECT id,supplier_name,notes FROM vi_com_supplier WHERE warehouse_id=@login_warehouse_id ORDER BY supplier_name", "dt_supplier_list");
-            ((DevExpress.XtraEditors.Repository.RepositoryItemLookUpEditBase)this.cbeSupplier.Properties).DataSource = ds.Tables["dt_supplier_list"];
+            this.cbeSupplier.Properties.DataSource = ds.Tables["dt_supplier_list"];
         }
 
         #endregion
@@ -603,7 +602,7 @@ namespace Sto_Product
                 // Renames the code from the value loaded when the form opened. The code box is
                 // read-only when editing, so old and new are normally equal.
                 cmd.CommandText = "EXEC pro_product_change_code @old_product_code,@new_product_code";
-                cmd.Parameters.Add("@old_product_code", SqlDbType.NVarChar, 200).Value = this.old_name;
+                cmd.Parameters.Add("@old_product_code", SqlDbType.NVarChar, 200).Value = this.old_code;
                 cmd.Parameters.Add("@new_product_code", SqlDbType.NVarChar, 200).Value = ConvertAsciiToUnicode(this.tbeProductCode.Text.Trim());
                 try
                 {
@@ -853,19 +852,19 @@ namespace Sto_Product
             SqlCommand cmd = new SqlCommand(string.Empty, base.Conn);
             cmd.Transaction = sqltran;
 
-            string stid = string.Empty;
+            string ids = string.Empty;
 
-            foreach (int vi in del_inout_id)
+            foreach (int id in del_inout_id)
             {
-                stid = stid + ", " + vi.ToString();
+                ids = ids + ", " + id.ToString();
             }
 
-            if (stid != string.Empty)
+            if (ids != string.Empty)
             {
                 // Each id was added with a leading ", ", so dropping the first two characters
                 // leaves a plain list. For example, ", 12, 15" becomes "12, 15".
-                stid = stid.Substring(2);
-                cmd.CommandText = "DELETE FROM pro_product_barcode WHERE id IN(" + stid + ")";
+                ids = ids.Substring(2);
+                cmd.CommandText = "DELETE FROM pro_product_barcode WHERE id IN(" + ids + ")";
 
                 try
                 {
@@ -966,17 +965,17 @@ namespace Sto_Product
             SqlCommand cmd = new SqlCommand(string.Empty, base.Conn);
             cmd.Transaction = sqltran;
 
-            string stid = string.Empty;
+            string ids = string.Empty;
 
-            foreach (int vi in del_supplier_id)
+            foreach (int id in del_supplier_id)
             {
-                stid = stid + ", " + vi.ToString();
+                ids = ids + ", " + id.ToString();
             }
 
-            if (stid != string.Empty)
+            if (ids != string.Empty)
             {
-                stid = stid.Substring(2);
-                cmd.CommandText = "DELETE FROM pro_supplier_price WHERE id IN(" + stid + ")";
+                ids = ids.Substring(2);
+                cmd.CommandText = "DELETE FROM pro_supplier_price WHERE id IN(" + ids + ")";
 
                 try
                 {
@@ -1229,7 +1228,7 @@ namespace Sto_Product
         {
             // Stores the key from KeyDown because KeyPress carries only the character, not the key
             // that produced it.
-            kea = e.KeyCode;
+            lastKeyCode = e.KeyCode;
         }
         #endregion
 
@@ -1240,9 +1239,9 @@ namespace Sto_Product
             // Keys 48 to 57 are Keys.D0 to Keys.D9, the top-row digit keys. The typed character is
             // forced to the digit, so the barcode cell gets a digit even when Shift or the
             // keyboard layout would give a symbol.
-            if ((int)kea >= 48 && (int)kea <= 57)
+            if (lastKeyCode >= Keys.D0 && lastKeyCode <= Keys.D9)
             {
-                switch (kea)
+                switch (lastKeyCode)
                 {
                     case Keys.D0:
                         e.KeyChar = '0';
@@ -1284,23 +1283,23 @@ namespace Sto_Product
 
         private void WarehouseChangedEvent(object sender, EventArgs e)
         {
-            bool isditable = false;
+            bool warehouseEnabled = false;
             // The form is editable only when the warehouse row has enabled set to true. A null
             // warehouse or a null flag makes it read-only.
             if (!FormPlugin.NULL.Contains(bteWarehouse.EditValue) && !FormPlugin.NULL.Contains(bteWarehouse.GetColumnValue("enabled")))
             {
-                isditable = System.Convert.ToBoolean(bteWarehouse.GetColumnValue("enabled"));
+                warehouseEnabled = System.Convert.ToBoolean(bteWarehouse.GetColumnValue("enabled"));
             }
-            this.btnUpdate.Enabled = isEditable & isditable;
-            this.btnInsert.Enabled = isEditable & isditable;
-            this.btnDelete.Enabled = isEditable & isditable;
-            this.btnInsert2.Enabled = isEditable & isditable;
-            this.btnDelete2.Enabled = isEditable & isditable;
-            this.bteSuppliers.Properties.ReadOnly = !(isEditable & isditable);
+            this.btnUpdate.Enabled = isEditable & warehouseEnabled;
+            this.btnInsert.Enabled = isEditable & warehouseEnabled;
+            this.btnDelete.Enabled = isEditable & warehouseEnabled;
+            this.btnInsert2.Enabled = isEditable & warehouseEnabled;
+            this.btnDelete2.Enabled = isEditable & warehouseEnabled;
+            this.bteSuppliers.Properties.ReadOnly = !(isEditable & warehouseEnabled);
 
-            this.cbeSupplier.Properties.ReadOnly = !(isEditable & isditable);
-            ((DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit)this.cbeSupplier.Properties).Buttons[1].Enabled = isEditable & isditable;
-            ((DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit)this.cbeSupplier.Properties).Buttons[2].Enabled = isEditable & isditable;
+            this.cbeSupplier.Properties.ReadOnly = !(isEditable & warehouseEnabled);
+            this.cbeSupplier.Properties.Buttons[1].Enabled = isEditable & warehouseEnabled;
+            this.cbeSupplier.Properties.Buttons[2].Enabled = isEditable & warehouseEnabled;
             RefreshSupplierData();
 
             // Warehouse prices are loaded only for a saved product. A new product keeps the
@@ -1489,24 +1488,24 @@ namespace Sto_Product
                 return;
             }
 
-            string new_filename = string.Empty;
+            string small_filename = string.Empty;
             int archive_id = -1;
-            int new_archive_id = -1;
+            int small_archive_id = -1;
 
             // Only pictures wider or taller than 300 pixels get a second, shrunk copy. That copy
             // is uploaded first and stored as archive_small_id.
             if (img.Width > 300 || img.Height > 300)
             {
                 string extension = Path.GetExtension(filename);
-                Image ImagSmall = ResizeImage(img, 300, 300);
-                if (ImagSmall == null)
+                Image smallImage = ResizeImage(img, 300, 300);
+                if (smallImage == null)
                 {
                     return;
                 }
 
                 // The small copy sits next to the source file with "small" inserted before the
                 // extension. For example, "D:\p\a.jpg" becomes "D:\p\asmall.jpg".
-                new_filename = filename.Substring(0, filename.Length - extension.Length) + "small" + extension;
+                small_filename = filename.Substring(0, filename.Length - extension.Length) + "small" + extension;
                 
                 try
                 {
@@ -1514,16 +1513,16 @@ namespace Sto_Product
                     switch (extension.ToLower())
                     {
                         case ".jpg":
-                            ImagSmall.Save(new_filename, ImageFormat.Jpeg);
+                            smallImage.Save(small_filename, ImageFormat.Jpeg);
                             break;
                         case ".jpeg":
-                            ImagSmall.Save(new_filename, ImageFormat.Jpeg);
+                            smallImage.Save(small_filename, ImageFormat.Jpeg);
                             break;
                         case ".png":
-                            ImagSmall.Save(new_filename, ImageFormat.Png);
+                            smallImage.Save(small_filename, ImageFormat.Png);
                             break;
                         case ".bmp":
-                            ImagSmall.Save(new_filename, ImageFormat.Bmp);
+                            smallImage.Save(small_filename, ImageFormat.Bmp);
                             break;
                     }
                 }
@@ -1534,16 +1533,16 @@ namespace Sto_Product
                 }
                 finally
                 {
-                    ImagSmall.Dispose();
+                    smallImage.Dispose();
                 }
             
                 FUploadFileProcess fufp2 = new FUploadFileProcess();
                 fufp2.Conn = this.Conn;
-                fufp2.file_name = new_filename;
+                fufp2.file_name = small_filename;
                 fufp2.Action = "上传中";
                 if (fufp2.ShowDialog() == DialogResult.OK)
                 {
-                    new_archive_id = fufp2.archive_id;
+                    small_archive_id = fufp2.archive_id;
                 }
                 fufp2.Dispose();
             }
@@ -1561,7 +1560,7 @@ namespace Sto_Product
             
             // One successful upload is enough to record the photo. Each archive id stays -1 when
             // its dialog did not return OK.
-            if (new_archive_id == -1 && archive_id ==-1)
+            if (small_archive_id == -1 && archive_id ==-1)
             {
                 FormPlugin.SetOrShowErrMsg("照片上传失败！");
                 return;
@@ -1592,9 +1591,9 @@ namespace Sto_Product
                 cmd.Parameters.Add("@archive_id", SqlDbType.Int).Value = DBNull.Value;
             }
 
-            if (new_archive_id > -1)
+            if (small_archive_id > -1)
             {
-                cmd.Parameters.Add("@archive_small_id", SqlDbType.Int).Value = new_archive_id;
+                cmd.Parameters.Add("@archive_small_id", SqlDbType.Int).Value = small_archive_id;
             }
             else
             {
@@ -1621,9 +1620,9 @@ namespace Sto_Product
             // Shows the new photo next: its photo row is found by the archive ids just recorded.
             // RefreshPhotoData then looks for this id in the photo list.
             FormPlugin.DBRes.AddParam(new SqlParameter("@archive_id", SqlDbType.Int)).Value = archive_id;
-            FormPlugin.DBRes.AddParam(new SqlParameter("@archive_small_id", SqlDbType.Int)).Value = new_archive_id;
+            FormPlugin.DBRes.AddParam(new SqlParameter("@archive_small_id", SqlDbType.Int)).Value = small_archive_id;
             FormPlugin.DBRes.Fill(ds, "SELECT id FROM pro_product_photo WHERE archive_id=@archive_id OR archive_small_id=@archive_small_id", "dt_product");
-            gs1_photo_id = System.Convert.ToInt32(ds.Tables["dt_product"].Rows[0]["id"]);
+            current_photo_id = System.Convert.ToInt32(ds.Tables["dt_product"].Rows[0]["id"]);
                
             RefreshPhotoData();
 
@@ -1644,7 +1643,7 @@ namespace Sto_Product
 
         private void DeletePhotoEvent(object sender, EventArgs e)
         {
-            if (ds.Tables[dt_photo].Rows.Count == 0 || gs1_photo_id == -1)
+            if (ds.Tables[dt_photo].Rows.Count == 0 || current_photo_id == -1)
             {
                 return;
             }
@@ -1654,34 +1653,34 @@ namespace Sto_Product
                 return;
             }
 
-            int dbka_archive_id = -1;
+            int archive_id = -1;
 
-            int new_archive_id = -1;
+            int small_archive_id = -1;
 
             string file_name = string.Empty;
             string file_small_name = string.Empty;
 
             // Both archive ids default to -1 when the photo row has none. An id of -1 then matches
             // no archive row in the lookups below.
-            if (!(FormPlugin.NULL.Contains(ds.Tables[dt_photo].Select("id = " + gs1_photo_id.ToString())[0]["archive_id"])))
+            if (!(FormPlugin.NULL.Contains(ds.Tables[dt_photo].Select("id = " + current_photo_id.ToString())[0]["archive_id"])))
             {
-                dbka_archive_id = System.Convert.ToInt32(ds.Tables[dt_photo].Select("id = " + gs1_photo_id.ToString())[0]["archive_id"]);
+                archive_id = System.Convert.ToInt32(ds.Tables[dt_photo].Select("id = " + current_photo_id.ToString())[0]["archive_id"]);
             }
 
-            if (!(FormPlugin.NULL.Contains(ds.Tables[dt_photo].Select("id = " + gs1_photo_id.ToString())[0]["archive_small_id"])))
+            if (!(FormPlugin.NULL.Contains(ds.Tables[dt_photo].Select("id = " + current_photo_id.ToString())[0]["archive_small_id"])))
             {
-                new_archive_id = System.Convert.ToInt32(ds.Tables[dt_photo].Select("id = " + gs1_photo_id.ToString())[0]["archive_small_id"]);
+                small_archive_id = System.Convert.ToInt32(ds.Tables[dt_photo].Select("id = " + current_photo_id.ToString())[0]["archive_small_id"]);
             }
 
-            FormPlugin.DBRes.Fill(ds, "SELECT * FROM sys_file_archive WHERE id IN(" + dbka_archive_id.ToString() + ", " + new_archive_id.ToString() + ")", "dt_product");
+            FormPlugin.DBRes.Fill(ds, "SELECT * FROM sys_file_archive WHERE id IN(" + archive_id.ToString() + ", " + small_archive_id.ToString() + ")", "dt_product");
 
-            if (ds.Tables["dt_product"].Select("id=" + dbka_archive_id.ToString()).Length != 0)
+            if (ds.Tables["dt_product"].Select("id=" + archive_id.ToString()).Length != 0)
             {
-                file_name = ds.Tables["dt_product"].Select("id=" + dbka_archive_id.ToString())[0]["filename"].ToString();
+                file_name = ds.Tables["dt_product"].Select("id=" + archive_id.ToString())[0]["filename"].ToString();
             }
-            if (ds.Tables["dt_product"].Select("id=" + new_archive_id.ToString()).Length != 0)
+            if (ds.Tables["dt_product"].Select("id=" + small_archive_id.ToString()).Length != 0)
             {
-                file_small_name = ds.Tables["dt_product"].Select("id=" + new_archive_id.ToString())[0]["filename"].ToString();
+                file_small_name = ds.Tables["dt_product"].Select("id=" + small_archive_id.ToString())[0]["filename"].ToString();
             }
 
             if (file_name != string.Empty)
@@ -1730,7 +1729,7 @@ namespace Sto_Product
 
             // Marks the rows deleted instead of removing them. The delete date and user are the
             // same session values the photo query uses to tell this session's deletions apart.
-            SqlCommand cmd = new SqlCommand("UPDATE pro_product_photo SET delete_date=@date,delete_user=@user_id WHERE archive_id IN(" + dbka_archive_id.ToString() + ", " + new_archive_id.ToString() + ")", base.Conn);
+            SqlCommand cmd = new SqlCommand("UPDATE pro_product_photo SET delete_date=@date,delete_user=@user_id WHERE archive_id IN(" + archive_id.ToString() + ", " + small_archive_id.ToString() + ")", base.Conn);
             if (i_ID > -1)
             {
                 cmd.Parameters.Add("@product_code", SqlDbType.NVarChar, 50).Value = ConvertAsciiToUnicode(tbeProductCode.Text.Trim());
@@ -1739,7 +1738,7 @@ namespace Sto_Product
             {
                 cmd.Parameters.Add("@product_code", SqlDbType.NVarChar, 50).Value = DBNull.Value;
             }
-            cmd.Parameters.Add("@archive_id", SqlDbType.Int).Value = gs1_photo_id;
+            cmd.Parameters.Add("@archive_id", SqlDbType.Int).Value = current_photo_id;
             cmd.Parameters.Add("@date", SqlDbType.DateTime).Value = this.systemdate;
             cmd.Parameters.Add("@user_id", SqlDbType.Int).Value = FormPlugin.UserID;
             try
@@ -1760,24 +1759,24 @@ namespace Sto_Product
             // a zero-based row index. For example, "3/5" gives 2, and stepping back one gives 1.
             // After the reload below, the photo now at row 1 is selected and the label shows
             // "2/4". Deleting the first photo keeps index 0.
-            int gid = System.Convert.ToInt32(lb.Text.Split('/')[0]) - 1;
-            if (gid > 0)
+            int index = System.Convert.ToInt32(lb.Text.Split('/')[0]) - 1;
+            if (index > 0)
             {
-                gid--;
+                index--;
             }
             // Clearing the id first makes RefreshPhotoData pick the first remaining photo. The
             // chosen index then replaces it when that row still exists.
-            gs1_photo_id = -1;
+            current_photo_id = -1;
             RefreshPhotoData();
 
-            if (ds.Tables[dt_photo].Rows.Count - 1 >= gid)
+            if (ds.Tables[dt_photo].Rows.Count - 1 >= index)
             {
-                gs1_photo_id = System.Convert.ToInt32(ds.Tables[dt_photo].Rows[gid]["id"]);
+                current_photo_id = System.Convert.ToInt32(ds.Tables[dt_photo].Rows[index]["id"]);
             }
 
-            if (gs1_photo_id > -1)
+            if (current_photo_id > -1)
             {
-                lb.Text = (gid + 1).ToString() + "/" + ds.Tables[dt_photo].Rows.Count.ToString();
+                lb.Text = (index + 1).ToString() + "/" + ds.Tables[dt_photo].Rows.Count.ToString();
             }
 
             pePhoto.Image = null;
@@ -1812,7 +1811,7 @@ namespace Sto_Product
 
             fpv.systemdate = this.systemdate;
             // Expects the current id to be in the list.
-            fpv.file_name = ds.Tables[dt_photo].Select("id=" + gs1_photo_id.ToString())[0]["filename"].ToString();
+            fpv.file_name = ds.Tables[dt_photo].Select("id=" + current_photo_id.ToString())[0]["filename"].ToString();
             fpv.ShowDialog();
             fpv.Dispose();
         }
@@ -1828,16 +1827,16 @@ namespace Sto_Product
                 return;
             }
 
-            // The label position minus one is the current index, so row gid - 1 is the previous
+            // The label position minus one is the current index, so row index - 1 is the previous
             // photo. The first photo has nowhere to go back to.
-            int gid = System.Convert.ToInt32(lb.Text.Split('/')[0]) - 1;
-            if (gid <= 0)
+            int index = System.Convert.ToInt32(lb.Text.Split('/')[0]) - 1;
+            if (index <= 0)
             {
                 return;
             }
 
-            gs1_photo_id = System.Convert.ToInt32(ds.Tables[dt_photo].Rows[gid - 1]["id"]);
-            lb.Text = gid.ToString() + "/" + ds.Tables[dt_photo].Rows.Count.ToString();
+            current_photo_id = System.Convert.ToInt32(ds.Tables[dt_photo].Rows[index - 1]["id"]);
+            lb.Text = index.ToString() + "/" + ds.Tables[dt_photo].Rows.Count.ToString();
 
             pePhoto.Image = null;
             this.pePhoto.Properties.NullText = "正在下载照片……";
@@ -1859,16 +1858,16 @@ namespace Sto_Product
                 return;
             }
 
-            int gid = System.Convert.ToInt32(lb.Text.Split('/')[0]) - 1;
+            int index = System.Convert.ToInt32(lb.Text.Split('/')[0]) - 1;
             // The last photo stops the move forward.
-            if (gid >= ds.Tables[dt_photo].Rows.Count - 1)
+            if (index >= ds.Tables[dt_photo].Rows.Count - 1)
             {
                 return;
             }
 
-            gid++;
-            gs1_photo_id = System.Convert.ToInt32(ds.Tables[dt_photo].Rows[gid]["id"]);
-            lb.Text = (gid + 1).ToString() + "/" + ds.Tables[dt_photo].Rows.Count.ToString();
+            index++;
+            current_photo_id = System.Convert.ToInt32(ds.Tables[dt_photo].Rows[index]["id"]);
+            lb.Text = (index + 1).ToString() + "/" + ds.Tables[dt_photo].Rows.Count.ToString();
 
             pePhoto.Image = null;
             this.pePhoto.Properties.NullText = "正在下载照片……";
@@ -1925,7 +1924,7 @@ namespace Sto_Product
                 {
                     // An id not present in the list, such as -1 or an id not yet reloaded, makes the
                     // index throw. The catch then leaves the preview empty.
-                    filename = ds.Tables[dt_photo].Select("id=" + gs1_photo_id.ToString())[0]["filename"].ToString();
+                    filename = ds.Tables[dt_photo].Select("id=" + current_photo_id.ToString())[0]["filename"].ToString();
                 }
                 catch
                 {
@@ -2010,15 +2009,15 @@ namespace Sto_Product
                 // 600x400 the ratio is 1.5 and 300/1.5 = 200, which fits, so the result is
                 // 300x200. For 400x600 the ratio is about 0.667 and 300/0.667 = 450, which is too
                 // tall, so the result is 200x300.
-                double tmp = ((double)image.Width) / ((double)image.Height);
-                if (max_width / tmp <= max_width)
+                double ratio = ((double)image.Width) / ((double)image.Height);
+                if (max_width / ratio <= max_width)
                 {
                     ow = max_width;
-                    oh = System.Convert.ToInt32(max_width / tmp);
+                    oh = System.Convert.ToInt32(max_width / ratio);
                 }
                 else
                 {
-                    ow = System.Convert.ToInt32(max_height * tmp);
+                    ow = System.Convert.ToInt32(max_height * ratio);
                     oh = max_height;
                 }
             }
@@ -2073,11 +2072,11 @@ namespace Sto_Product
             // decoder was found.
             ImageCodecInfo[] icis = ImageCodecInfo.GetImageDecoders();
             ImageCodecInfo ici = null;
-            foreach (ImageCodecInfo tem in icis)
+            foreach (ImageCodecInfo codec in icis)
             {
-                if (tem.FormatID == format.Guid)
+                if (codec.FormatID == format.Guid)
                 {
-                    ici = tem;
+                    ici = codec;
                     break;
                 }
             }
@@ -2137,15 +2136,15 @@ namespace Sto_Product
         {
             if (e.Button.Kind == DevExpress.XtraEditors.Controls.ButtonPredefines.Ellipsis)
             {
-                FManu dep = new FManu() { Conn = base.Conn, isEditable = this.isEditable };
-                dep.ShowDialog();
-                if (dep.IsDBChanged)
+                FManu fm = new FManu() { Conn = base.Conn, isEditable = this.isEditable };
+                fm.ShowDialog();
+                if (fm.IsDBChanged)
                 {
                     FormPlugin.DBRes.Fill(ds, "SELECT id,name,notes FROM pro_manufactor ORDER BY name", "dt_manufactor");
-                    ((DevExpress.XtraEditors.Repository.RepositoryItemLookUpEditBase)this.cbeManufactor.Properties).DataSource = ds.Tables["dt_manufactor"];
+                    this.cbeManufactor.Properties.DataSource = ds.Tables["dt_manufactor"];
                 }
 
-                dep.Dispose();
+                fm.Dispose();
             }
 
             if (e.Button.Kind == DevExpress.XtraEditors.Controls.ButtonPredefines.Delete)
