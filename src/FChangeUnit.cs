@@ -22,7 +22,7 @@ namespace Sto_Product
 
         //GLOBAL VARIABLES
         public int i_ID = -1;
-        decimal rate;
+        decimal loadedStock;
 
         //CONTROLS
         private IContainer components = null;
@@ -61,20 +61,20 @@ namespace Sto_Product
         }
 
         //RELEASE THE TOPMOST STATE OF THE FORM
-        void FProdTypeE_OnTopMost()
+        void FChangeUnit_OnTopMost()
         {
             this.TopMost = false;
         }
 
         //EVENT HANDLER FOR FORM LOAD
-        void FProdTypeE_Load(object sender, EventArgs e)
+        void FChangeUnit_Load(object sender, EventArgs e)
         {
             //UNIT CONTROL
             btnUnit._moduleName = "Unit";
             btnUnit._sSQL = "SELECT Unit.* FROM Unit WHERE user_id = " + UserID.ToString() + " ORDER BY Remark,Name";
             btnUnit._sViewValue = "Name";
             //END UNIT CONTROL
-            btnUnit._topmost += new _btnEdit.topmost(FProdTypeE_OnTopMost);
+            btnUnit._topmost += new _btnEdit.topmost(FChangeUnit_OnTopMost);
             DBRes.Fill(ds, "Exec spTraceUserDefaultSetting " + UserID.ToString(), "DefSetting1");
             if (ds.Tables["DefSetting1"].Rows.Count > 0 && !NULL.Contains(ds.Tables["DefSetting1"].Rows[0][0])) btnUnit._choosed_id = Convert.ToInt32(ds.Tables["DefSetting1"].Rows[0][0]);
             //END OF DEFAULT UNIT CONTROL
@@ -84,7 +84,7 @@ namespace Sto_Product
             btnFrUnit._sSQL = "SELECT ProdUnit.* FROM ProdUnit ORDER BY unit_id";
             btnFrUnit._sViewValue = "unit";
             //END ORIGINAL UNIT CONTROL
-            btnFrUnit._topmost += new _btnEdit.topmost(FProdTypeE_OnTopMost);
+            btnFrUnit._topmost += new _btnEdit.topmost(FChangeUnit_OnTopMost);
             // Reuses the "DefSetting1" table name; Fill replaces its rows, so Rows[0] is the product
             // row. Throws if no row comes back.
             DBRes.Fill(ds, "EXEC spSelectProducts " + DefaultSettings.active_warehouse_id.ToString() + ", " + i_ID.ToString(), "DefSetting1");
@@ -97,7 +97,7 @@ namespace Sto_Product
             // Holds the stock as loaded, before any rate change; cedRate_EditValueChanged
             // multiplies from this base, so retyping the rate never compounds. Example: stock 12,
             // rate 2.5 gives 30; changing the rate to 3 gives 36, not 90.
-            rate = Convert.ToDecimal(cedStock.EditValue);
+            loadedStock = Convert.ToDecimal(cedStock.EditValue);
             meNote.EditValue = dr["note"];
             chEditRemark.Checked = true;
             chEditRemark.Properties.ReadOnly = true;
@@ -105,36 +105,36 @@ namespace Sto_Product
         }
 
         //CHECKING VALIDITY OF UNIT
-        void GetBarcode(object sender, EventArgs e)
+        void btnOK_Click(object sender, EventArgs e)
         {
-            string scr = string.Empty;
+            string msg = string.Empty;
             // All checks run and their messages are joined, so the user sees every problem at once
             // rather than only the first.
-            if (cedStock.Value <= 0) scr += "\r\nLagerbe történő belépés nem lehetséges nulla (0) mennyiséggel!";
-            if (cedRate.Value <= 0) scr += "\r\nVáltószám nem lehet 0!";
+            if (cedStock.Value <= 0) msg += "\r\nLagerbe történő belépés nem lehetséges nulla (0) mennyiséggel!";
+            if (cedRate.Value <= 0) msg += "\r\nVáltószám nem lehet 0!";
             // A rate of exactly 1 would leave the stock unchanged, so saving is refused; the
             // control starts at 1, so the user must enter a rate first.
-            if (cedRate.Value == 1) scr += "\r\nEzzel a váltószámmal nem lehet mentést végezni!";
+            if (cedRate.Value == 1) msg += "\r\nEzzel a váltószámmal nem lehet mentést végezni!";
             // The checkbox is forced checked and read-only on load, so this check only fails if
             // that setup changes.
-            if (!chEditRemark.Checked) scr += "\r\nNem szerkeszthető mező szerkesztése nem engedélyezett!";
+            if (!chEditRemark.Checked) msg += "\r\nNem szerkeszthető mező szerkesztése nem engedélyezett!";
             // -1 is the unchosen value set in InitializeComponent; it stays -1 unless a default
             // unit was found on load or the user picks one.
-            if (btnUnit._choosed_id == -1) scr += "\r\nMértékegység kiválasztása kötelező!";
-            if (scr != string.Empty)
+            if (btnUnit._choosed_id == -1) msg += "\r\nMértékegység kiválasztása kötelező!";
+            if (msg != string.Empty)
             {
-                SetOrShowErrMsg(scr);
+                SetOrShowErrMsg(msg);
                 return;
             }
 
             // Only a Yes answer starts the database work; any other answer leaves the form open
             // with nothing written.
             if (MessageBox.Show(this, "Biztosan folytatja ?", "MÓDOSÍTÁS", MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes) return;
-            ShowLoading(GetBarcode_DBTask, GetBarcode_Finished);
+            ShowLoading(ChangeUnit_DBTask, ChangeUnit_Finished);
         }
 
         //INSERT AND UPDATE DATA IN TABLES
-        bool GetBarcode_TransactionSQLForDML(SqlTransaction tra, string ls_value, string ls_table)
+        bool ChangeUnit_TransactionSQLForDML(SqlTransaction tra, string ls_value, string ls_table)
         {
             bool lb_internalTrans = false;
             if (tra != null && tra.Connection != null) lb_internalTrans = true;
@@ -209,17 +209,17 @@ namespace Sto_Product
         {
             // Recomputes from the stored base each time. At rate 0 the new stock shows 0, which
             // the save validation rejects.
-            cedStock.EditValue = rate * cedRate.Value;
+            cedStock.EditValue = loadedStock * cedRate.Value;
         }
 
         //EVENT HANDLER FOR THE PLAK BUTTON
-        void GetBarcode_Succeed(object sender, EventArgs e)
+        void btPlak_Click(object sender, EventArgs e)
         {
             SetOrShowErrMsg("Ez a gomb egyelőre nincs használatban!");
         }
 
         //EVENT HANDLER FOR THE PLUS BUTTON
-        private void PrintBarcode_Failed(object sender, EventArgs e)
+        private void btPlus_Click(object sender, EventArgs e)
         {
             SetOrShowErrMsg("----------------------\r\nHiba\r\n----------------------" + Environment.NewLine + Environment.NewLine + "Megszakítva!" +
                 Environment.NewLine + Environment.NewLine + "Tranzakciót visszacsináltam.");
@@ -291,7 +291,7 @@ namespace Sto_Product
             this.btnOK.Size = new System.Drawing.Size(123, 23);
             this.btnOK.TabIndex = 0;
             this.btnOK.Text = "Mentés";
-            this.btnOK.Click += new System.EventHandler(this.GetBarcode);
+            this.btnOK.Click += new System.EventHandler(this.btnOK_Click);
             // 
             // btnCancel
             // 
@@ -459,7 +459,7 @@ namespace Sto_Product
             this.btPlak.Size = new System.Drawing.Size(25, 21);
             this.btPlak.TabIndex = 72;
             this.btPlak.Text = "simpleButton3";
-            this.btPlak.Click += new System.EventHandler(this.GetBarcode_Succeed);
+            this.btPlak.Click += new System.EventHandler(this.btPlak_Click);
             // 
             // btPlus
             // 
@@ -468,7 +468,7 @@ namespace Sto_Product
             this.btPlus.Size = new System.Drawing.Size(25, 21);
             this.btPlus.TabIndex = 73;
             this.btPlus.Text = "simpleButton3";
-            this.btPlus.Click += new System.EventHandler(this.PrintBarcode_Failed);
+            this.btPlus.Click += new System.EventHandler(this.btPlus_Click);
             // 
             // lbWarehouseGr
             // 
@@ -557,7 +557,7 @@ namespace Sto_Product
             this.Name = "FProdBarcode";
             this.ShowIcon = false;
             this.Text = "Raktári készlet belépés";
-            this.Load += new System.EventHandler(this.FProdTypeE_Load);
+            this.Load += new System.EventHandler(this.FChangeUnit_Load);
             ((System.ComponentModel.ISupportInitialize)(this.panelControl1)).EndInit();
             this.panelControl1.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.meNote.Properties)).EndInit();
@@ -573,7 +573,7 @@ namespace Sto_Product
 
         }
 
-        private void GetBarcode_DBTask()
+        private void ChangeUnit_DBTask()
         {
             string ls_tableName = "Units";
 
@@ -660,9 +660,9 @@ namespace Sto_Product
                         // passed as the table name argument.
                         if (!NULL.Contains(dr2["business_unit"])) bu = "1";
 
-                        // On failure, GetBarcode_TransactionSQLForDML has already rolled back the
+                        // On failure, ChangeUnit_TransactionSQLForDML has already rolled back the
                         // shared transaction, so this returns before Commit.
-                        if (!GetBarcode_TransactionSQLForDML(tra, dr2["conn_str"].ToString(), bu)) return;
+                        if (!ChangeUnit_TransactionSQLForDML(tra, dr2["conn_str"].ToString(), bu)) return;
                     }
                 }
             }
@@ -673,7 +673,7 @@ namespace Sto_Product
         }
 
         //ACTION AFTER THE SUCCESSFUL SQL PROCESS
-        private void GetBarcode_Finished()
+        private void ChangeUnit_Finished()
         {
             SetOrShowErrMsg("Mértékegység módosítva!");
             // Setting DialogResult closes the modal form with OK.

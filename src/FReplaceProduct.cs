@@ -49,7 +49,7 @@ namespace Sto_Product
             this.TopMost = false;
         }
 
-        private void FProductManafer_Load(object sender, EventArgs e)
+        private void FReplaceProduct_Load(object sender, EventArgs e)
         {
             // The warehouse_id parameter is queued on DBRes before the Fill call that consumes it.
             // A value of -1 means warehouse_id was never assigned.
@@ -669,7 +669,7 @@ namespace Sto_Product
             this.Name = "FReplaceProduct";
             this.ShowIcon = false;
             this.Text = "替换产品";
-            this.Load += new System.EventHandler(this.FProductManafer_Load);
+            this.Load += new System.EventHandler(this.FReplaceProduct_Load);
             ((System.ComponentModel.ISupportInitialize)(this.panelControl1)).EndInit();
             this.panelControl1.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.lueProductName2.Properties)).EndInit();
