@@ -18,7 +18,7 @@ namespace Sto_Product {
         private GridView gridView1;
         private GridView gdvAssistGrid;
         private DevExpress.XtraEditors.SimpleButton sBtnCancel;
-        private ContextMenuStrip cmNemu;
+        private ContextMenuStrip cmMenu;
         private ToolStripMenuItem miNew;
         private DevExpress.XtraEditors.SimpleButton ibtnAdd;
         private DevExpress.XtraGrid.Columns.GridColumn gcolManuIdentifier;
@@ -35,7 +35,7 @@ namespace Sto_Product {
         private void InitializeComponent() {
             this.components = new System.ComponentModel.Container();
             this.panelControl5 = new DevExpress.XtraEditors.PanelControl();
-            this.cmNemu = new System.Windows.Forms.ContextMenuStrip(this.components);
+            this.cmMenu = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.miNew = new System.Windows.Forms.ToolStripMenuItem();
             this.sbtnApply = new DevExpress.XtraEditors.SimpleButton();
             this.sBtnCancel = new DevExpress.XtraEditors.SimpleButton();
@@ -48,7 +48,7 @@ namespace Sto_Product {
             this.gdvAssistGrid = new DevExpress.XtraGrid.Views.Grid.GridView();
             ((System.ComponentModel.ISupportInitialize)(this.panelControl5)).BeginInit();
             this.panelControl5.SuspendLayout();
-            this.cmNemu.SuspendLayout();
+            this.cmMenu.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.gridControl1)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.gridView1)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.gdvAssistGrid)).BeginInit();
@@ -56,7 +56,7 @@ namespace Sto_Product {
             // 
             // panelControl5
             // 
-            this.panelControl5.ContextMenuStrip = this.cmNemu;
+            this.panelControl5.ContextMenuStrip = this.cmMenu;
             this.panelControl5.Controls.Add(this.sbtnApply);
             this.panelControl5.Controls.Add(this.sBtnCancel);
             this.panelControl5.Controls.Add(this.sbtnCancel);
@@ -67,12 +67,12 @@ namespace Sto_Product {
             this.panelControl5.Size = new System.Drawing.Size(353, 46);
             this.panelControl5.TabIndex = 2;
             // 
-            // cmNemu
+            // cmMenu
             // 
-            this.cmNemu.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.cmMenu.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.miNew});
-            this.cmNemu.Name = "contextMenuStrip1";
-            this.cmNemu.Size = new System.Drawing.Size(179, 26);
+            this.cmMenu.Name = "contextMenuStrip1";
+            this.cmMenu.Size = new System.Drawing.Size(179, 26);
             // 
             // miNew
             // 
@@ -122,7 +122,7 @@ namespace Sto_Product {
             // 
             // gridControl1
             // 
-            this.gridControl1.ContextMenuStrip = this.cmNemu;
+            this.gridControl1.ContextMenuStrip = this.cmMenu;
             this.gridControl1.Dock = System.Windows.Forms.DockStyle.Fill;
             this.gridControl1.Location = new System.Drawing.Point(0, 0);
             this.gridControl1.MainView = this.gridView1;
@@ -193,7 +193,7 @@ namespace Sto_Product {
             this.Load += new System.EventHandler(this.FManu_Load);
             ((System.ComponentModel.ISupportInitialize)(this.panelControl5)).EndInit();
             this.panelControl5.ResumeLayout(false);
-            this.cmNemu.ResumeLayout(false);
+            this.cmMenu.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.gridControl1)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.gridView1)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.gdvAssistGrid)).EndInit();

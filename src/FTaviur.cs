@@ -302,7 +302,7 @@ namespace Sto_Product
         }
         #endregion ФУНКЦИИ И ЭВЕНТЫ
 
-        private void tlPacklists_MouseDoubleClick(object sender, MouseEventArgs e)
+        private void tlTaviur_MouseDoubleClick(object sender, MouseEventArgs e)
         {
             simpAccept_Click(null, null);
         }
@@ -433,7 +433,7 @@ namespace Sto_Product
             this.tlTaviur.ParentFieldName = "iParent";
             this.tlTaviur.Size = new System.Drawing.Size(469, 273);
             this.tlTaviur.TabIndex = 4;
-            this.tlTaviur.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(this.tlPacklists_MouseDoubleClick);
+            this.tlTaviur.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(this.tlTaviur_MouseDoubleClick);
             // 
             // tcTaviur_ID
             // 
