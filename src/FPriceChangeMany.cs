@@ -253,8 +253,8 @@ public class FPriceChangeMany : FormPlugin
 		{
 			// Any non-blank text in the error column paints the whole row red with white text;
 			// null or whitespace-only text leaves the row unmarked.
-			object rowCellValue = bandedGridView1.GetRowCellValue(e.RowHandle, q.bw(-1959572393));
-			if (!NULL.Contains(rowCellValue) && rowCellValue.ToString().Trim() != string.Empty)
+			object errorText = bandedGridView1.GetRowCellValue(e.RowHandle, q.bw(-1959572393));
+			if (!NULL.Contains(errorText) && errorText.ToString().Trim() != string.Empty)
 			{
 				e.Appearance.BackColor = Color.Red;
 				e.Appearance.ForeColor = Color.White;

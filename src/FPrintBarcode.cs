@@ -73,7 +73,7 @@ namespace Sto_Product
             // lastKey is only set to Keys.Return by cboBarcode_KeyDown, so this D0–D9 range
             // (48–57) is never entered by the shown code and the typed character passes through
             // unchanged.
-            if (((int)this.lastKey >= 48) && ((int)this.lastKey <= 0x39))
+            if ((this.lastKey >= Keys.D0) && (this.lastKey <= Keys.D9))
             {
                 switch (this.lastKey)
                 {
@@ -150,32 +150,32 @@ namespace Sto_Product
                 return;
             }
 
-            repPrintBarcode TStockTrans = new repPrintBarcode();
+            repPrintBarcode report = new repPrintBarcode();
           
-            DataTable ds = new DataTable();
-            ds.Columns.Add(q.bw(-1959564743), typeof(decimal));
-            ds.Columns.Add(q.bw(-1959564084), typeof(string));
-            ds.Columns.Add(q.bw(-1959577375), typeof(byte[]));
+            DataTable labels = new DataTable();
+            labels.Columns.Add(q.bw(-1959564743), typeof(decimal));
+            labels.Columns.Add(q.bw(-1959564084), typeof(string));
+            labels.Columns.Add(q.bw(-1959577375), typeof(byte[]));
 
             // calcQuantity.Value is decimal, so a fractional count such as 2.5 yields 3 rows (i =
             // 0, 1, 2).
             for (int i = 0; i < this.calcQuantity.Value; i++)
             {
-                DataRow row = ds.NewRow();
+                DataRow row = labels.NewRow();
                 row[q.bw(-1959564743)] = this.lookUpProduct.GetColumnValue(q.bw(-1959564743));
                 row[q.bw(-1959564084)] = this.lookUpProduct.GetColumnValue(q.bw(-1959564084));
                 // The barcode image is regenerated for every row although the text is the same
                 // each time; each row holds its own byte copy.
                 using (Image barcode = this.ShowBarcode(this.cboBarcode.Text.Trim()))
                     row[q.bw(-1959577375)] = imageToByteArray(barcode);
-                ds.Rows.Add(row);
+                labels.Rows.Add(row);
             }
 
             // The table goes into the report's data set, so the report's bindings must use these
             // three column names.
-            TStockTrans.ds.Tables.Add( ds);
+            report.ds.Tables.Add( labels);
 
-            FormPlugin.ShowPrint(TStockTrans);
+            FormPlugin.ShowPrint(report);
 
         }
         /// <summary>

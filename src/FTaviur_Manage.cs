@@ -169,18 +169,18 @@ namespace Sto_Product
             }
             if (e.Button.Kind == DevExpress.XtraEditors.Controls.ButtonPredefines.Ellipsis)
             {
-                FTaviur_ChooseParent fTaviur_ChooseParent = new FTaviur_ChooseParent();
-                fTaviur_ChooseParent.Conn = base.Conn;
-                fTaviur_ChooseParent.iTaviur_ID = this.iTaviur_ID;
-                fTaviur_ChooseParent.warehouse_id = this.warehouse_id;
-                fTaviur_ChooseParent.iChoosed_ID = this.GetParentId();
-                if (fTaviur_ChooseParent.ShowDialog() == DialogResult.OK)
+                FTaviur_ChooseParent chooser = new FTaviur_ChooseParent();
+                chooser.Conn = base.Conn;
+                chooser.iTaviur_ID = this.iTaviur_ID;
+                chooser.warehouse_id = this.warehouse_id;
+                chooser.iChoosed_ID = this.GetParentId();
+                if (chooser.ShowDialog() == DialogResult.OK)
                 {
                     // The parent changes only on OK. Cancelling the chooser keeps the previous
                     // choice.
-                    this.SetParentId(fTaviur_ChooseParent.iChoosed_ID);
+                    this.SetParentId(chooser.iChoosed_ID);
                 }
-                fTaviur_ChooseParent.Dispose();
+                chooser.Dispose();
             }
         }
 		protected override void Dispose(bool disposing)
