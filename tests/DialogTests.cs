@@ -122,6 +122,7 @@ namespace Sto_Product.Tests
             string a = NewCode(), b = NewCode(), other = NewCode();
             Product(a, 1, 10m, 6m); Product(b, 1, 0m, null); Product(other, 1, 0m, null);
             App.Query("INSERT INTO tb_XBox001Trace(box_code, product_id) VALUES (@p0, @p1)", "BO" + a, other);
+            App.Query("INSERT INTO tb_XBox001Trace(box_code, product_id) VALUES (@p0, @p1)", "BX" + a, a);
             int oper = 0;
             FormPlugin.DefaultSettings.is_OF_DB = true;   // only the replaced products' boxes are marked for the sync
             FReplaceProduct f;
@@ -138,6 +139,9 @@ namespace Sto_Product.Tests
             finally { FormPlugin.DefaultSettings.is_OF_DB = false; }
             Assert.Equal(DialogResult.OK, f.DialogResult);
             Assert.Equal(DBNull.Value, App.Scalar("SELECT sync_status FROM tb_XBox001Trace WHERE box_code = @p0", "BO" + a));
+            var box = App.Query("SELECT sync_status, sync_log FROM tb_XBox001Trace WHERE box_code = @p0", "BX" + a).Rows[0];
+            Assert.Equal(1, Convert.ToInt32(box["sync_status"]));
+            Assert.Equal("1", box["sync_log"]);
             Assert.True(f.IsDBChanged);
             Assert.Equal("产品容器替换成功", Last);
             var log = App.Query("SELECT new_group_num, qty, oper_by_id, user_id, warehouse_id FROM sto_change_products WHERE group_num = @p0", a);

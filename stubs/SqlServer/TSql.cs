@@ -63,7 +63,8 @@ static class TSql
 
     /// <summary>
     /// Rewrites what MariaDB can't take: SET options dropped, dbo. dropped, table hints dropped, ISNULL → IFNULL, GETDATE() → NOW(),
-    /// SCOPE_IDENTITY()/@@IDENTITY → LAST_INSERT_ID() as DECIMAL(38,0), TOP n → LIMIT n, table functions in FROM → their view.
+    /// SCOPE_IDENTITY()/@@IDENTITY → LAST_INSERT_ID() as DECIMAL(38,0), casts to [N]VARCHAR → CHAR, + over strings → CONCAT,
+    /// TOP n → LIMIT n, table functions in FROM → their view.
     /// </summary>
     public static List<Tok> Rewrite(List<Tok> t)
     {
@@ -90,6 +91,8 @@ static class TSql
             if (k.K == 'v' && k.S.Equals("@@IDENTITY", StringComparison.OrdinalIgnoreCase)) { r.AddRange(Lex(Identity)); continue; }
             r.Add(k);
         }
+        for (int i = 0; i < r.Count; i++) if (Is(r[i], "CAST")) Cast(r, i);
+        Concat(r);
         for (int i = r.Count - 1; i >= 0; i--) if (Is(r[i], "SELECT")) Top(r, i);
         for (int i = r.Count - 1; i >= 0; i--) if (Is(r[i], "FROM") || Is(r[i], "JOIN")) TableFunction(r, i);
         return r;
@@ -98,6 +101,105 @@ static class TSql
     const string Identity = "CAST(LAST_INSERT_ID() AS DECIMAL(38,0))";
 
     static bool Hint(List<Tok> t, int i) => i < t.Count && t[i].K == 'w' && Hints.Contains(t[i].S);
+
+    /// <summary>Index of the AS directly inside the '(' at p, or of its ')' when there is none.</summary>
+    static int As(List<Tok> t, int p)
+    {
+        for (int i = p, d = 0; i < t.Count; i++)
+        {
+            if (t[i].S == "(") d++;
+            else if (t[i].S == ")" && --d == 0) return i;
+            else if (d == 1 && Is(t[i], "AS")) return i;
+        }
+        return t.Count;
+    }
+
+    static bool CharType(List<Tok> t, int i) => Is(t, i, "CHAR") || Is(t, i, "NCHAR") || Is(t, i, "VARCHAR") || Is(t, i, "NVARCHAR");
+
+    /// <summary>CAST(x AS [N]VARCHAR[(n | MAX)]) → CAST(x AS CHAR[(n)]): MariaDB takes no NVARCHAR, and no VARCHAR without a length.</summary>
+    static void Cast(List<Tok> t, int c)
+    {
+        int p = Skip(t, c + 1);
+        if (p >= t.Count || t[p].S != "(") return;
+        int ty = Skip(t, As(t, p) + 1);
+        if (!Is(t, ty, "VARCHAR") && !Is(t, ty, "NVARCHAR")) return;
+        t[ty] = new("CHAR", 'w');
+        int a = Skip(t, ty + 1);
+        if (a < t.Count && t[a].S == "(" && Is(t, Skip(t, a + 1), "MAX")) t.RemoveRange(a, Close(t, a) + 1 - a);
+    }
+
+    static readonly HashSet<string> NotOperand = new(StringComparer.OrdinalIgnoreCase)
+        { "FROM", "AND", "OR", "NOT", "AS", "CASE", "WHEN", "THEN", "IN", "IS", "VALUES", "LIKE", "BETWEEN", "EXISTS", "DISTINCT", "TOP", "BY", "INTO" };
+    static readonly HashSet<string> StringFunctions = new(StringComparer.OrdinalIgnoreCase)
+        { "CONCAT", "LTRIM", "RTRIM", "TRIM", "SUBSTRING", "LEFT", "RIGHT", "REPLACE", "UPPER", "LOWER", "STUFF", "REPLICATE", "SPACE", "STR", "CHAR", "NCHAR", "REVERSE" };
+
+    /// <summary>End (exclusive) of the operand starting at i: a literal, a variable, a name a.b, a call f(…) or a (…) group; -1 if none starts there.</summary>
+    static int Operand(List<Tok> t, int i)
+    {
+        if (i >= t.Count) return -1;
+        var k = t[i];
+        if (k.K == 's' || k.K == 'v') return i + 1;
+        if (k.S == "(") return Math.Min(Close(t, i) + 1, t.Count);
+        if (k.K != 'w' || StmtWords.Contains(k.S) || NotAlias.Contains(k.S) || NotOperand.Contains(k.S)) return -1;
+        int e = i + 1;
+        while (e + 1 < t.Count && t[e].S == "." && t[e + 1].K == 'w') e += 2;
+        int a = Skip(t, e);
+        return a < t.Count && t[a].S == "(" ? Math.Min(Close(t, a) + 1, t.Count) : e;
+    }
+
+    /// <summary>The operands of the a + b + … chain that starts at i, as [a, b) ranges.</summary>
+    static List<(int a, int b)> Chain(List<Tok> t, int i)
+    {
+        var r = new List<(int a, int b)>();
+        for (int e; (e = Operand(t, i)) >= 0; i = Skip(t, i + 1))
+        {
+            r.Add((i, e));
+            i = Skip(t, e);
+            if (i >= t.Count || t[i].S != "+") break;
+        }
+        return r;
+    }
+
+    /// <summary>Whether the operand at a is a string: a literal, a cast or convert to a character type, a string function,
+    /// or ISNULL, COALESCE or a (…) over one.</summary>
+    static bool Stringy(List<Tok> t, int a)
+    {
+        if (t[a].K == 's') return true;
+        int p = t[a].S == "(" ? a : Skip(t, a + 1);
+        if (p >= t.Count || t[p].S != "(") return false;
+        if (Is(t[a], "CAST")) return CharType(t, Skip(t, As(t, p) + 1));
+        if (Is(t[a], "CONVERT")) return CharType(t, Skip(t, p + 1));
+        if (p == a || Is(t[a], "IFNULL") || Is(t[a], "COALESCE"))
+        {
+            for (int i = p, d = 0; i < t.Count; i++)
+            {
+                if (t[i].S == ")" && --d == 0) break;
+                if (t[i].S == "(" && d++ > 0) continue;
+                if ((i == p || (d == 1 && t[i].S == ",")) && Chain(t, Skip(t, i + 1)).Any(x => Stringy(t, x.a))) return true;
+            }
+            return false;
+        }
+        return StringFunctions.Contains(t[a].S);
+    }
+
+    /// <summary>a + b + … with a string operand → CONCAT(a, b, …), as MariaDB's + only adds numbers; a numeric + stays.</summary>
+    static void Concat(List<Tok> t)
+    {
+        for (int i = 0; i < t.Count; i++)
+        {
+            var c = Chain(t, i);
+            if (c.Count < 2 || !c.Any(x => Stringy(t, x.a))) continue;
+            var call = new List<Tok> { new("CONCAT", 'w'), new("(", 'p') };
+            foreach (var (a, b) in c)
+            {
+                if (call.Count > 2) call.Add(new(",", 'p'));
+                call.AddRange(t.GetRange(a, b - a));
+            }
+            call.Add(new(")", 'p'));
+            t.RemoveRange(i, c[^1].b - i);
+            t.InsertRange(i, call);
+        }
+    }
 
     /// <summary>SELECT [DISTINCT] TOP n / TOP (n) … → SELECT [DISTINCT] … LIMIT n at the end of that SELECT.</summary>
     static void Top(List<Tok> t, int sel)
