@@ -170,15 +170,7 @@ static class TSql
         if (Is(t[a], "CAST")) return CharType(t, Skip(t, As(t, p) + 1));
         if (Is(t[a], "CONVERT")) return CharType(t, Skip(t, p + 1));
         if (p == a || Is(t[a], "IFNULL") || Is(t[a], "COALESCE"))
-        {
-            for (int i = p, d = 0; i < t.Count; i++)
-            {
-                if (t[i].S == ")" && --d == 0) break;
-                if (t[i].S == "(" && d++ > 0) continue;
-                if ((i == p || (d == 1 && t[i].S == ",")) && Chain(t, Skip(t, i + 1)).Any(x => Stringy(t, x.a))) return true;
-            }
-            return false;
-        }
+            return Args(t, p).Any(x => Chain(t, Skip(t, x.a)).Any(o => Stringy(t, o.a)));
         return StringFunctions.Contains(t[a].S);
     }
 
@@ -252,12 +244,7 @@ static class TSql
         int w = Skip(t, from + 1), p = Skip(t, w + 1);
         if (w >= t.Count || t[w].K != 'w' || p >= t.Count || t[p].S != "(") return;
         int c = Close(t, p);
-        var args = new List<string>(); int s = p + 1;
-        for (int i = p + 1, d = 0; i <= c && i < t.Count; i++)
-        {
-            if (t[i].S == "(") d++; else if (t[i].S == ")") d--;
-            if ((d == 0 && t[i].S == ",") || i == c) { args.Add(Text(t, s, i)); s = i + 1; }
-        }
+        var args = Args(t, p).Select(x => Text(t, x.a, x.b)).ToList();
         var sql = new StringBuilder($"(SELECT * FROM {t[w].S}_v WHERE ");
         for (int i = 0; i < args.Count; i++)
             sql.Append(i == 0 ? $"p_1 = {args[0]}" : $" AND ({args[i]} IS NULL OR p_{i + 1} = {args[i]})");
@@ -266,6 +253,18 @@ static class TSql
         if (al >= t.Count || !(Is(t[al], "AS") || (t[al].K == 'w' && !NotAlias.Contains(t[al].S)))) sql.Append(' ').Append(t[w].S);
         t.RemoveRange(w, c + 1 - w);
         t.InsertRange(w, Lex(sql.ToString()));
+    }
+
+    /// <summary>The arguments of the (…) at p, as [a, b) ranges split at its own commas.</summary>
+    static List<(int a, int b)> Args(List<Tok> t, int p)
+    {
+        var r = new List<(int a, int b)>(); int c = Close(t, p), s = p + 1;
+        for (int i = p + 1, d = 0; i <= c && i < t.Count; i++)
+        {
+            if (t[i].S == "(") d++; else if (t[i].S == ")") d--;
+            if ((d == 0 && t[i].S == ",") || i == c) { r.Add((s, i)); s = i + 1; }
+        }
+        return r;
     }
 
     /// <summary>End of the statement starting at i: a ';', or an END / ELSE that closes it, at depth 0.</summary>
